@@ -1,0 +1,85 @@
+using System;
+
+namespace DALSATO.EDITOR
+{
+	/// <summary>
+	/// Exposes a caller-owned .NET stream to COM. The stream is never closed here.
+	/// </summary>
+	public class ComStream : System.Runtime.InteropServices.UCOMIStream
+	{
+		private System.IO.Stream stream;
+
+		public ComStream(System.IO.Stream stream)
+		{
+			this.stream = stream;
+		}
+
+		void System.Runtime.InteropServices.UCOMIStream.Clone(out 
+			System.Runtime.InteropServices.UCOMIStream ppstm)
+		{
+			ppstm = null;
+		}
+
+		public void Commit(int grfCommitFlags)
+		{
+		}
+
+		public void CopyTo(System.Runtime.InteropServices.UCOMIStream pstm, 
+			long cb, 
+			IntPtr pcbRead, 
+			IntPtr pcbWritten)
+		{
+		}
+
+		public void LockRegion(long libOffset, 
+			long cb, 
+			int dwLockType)
+		{
+		}
+
+		public void Read(byte[] pv, 
+			int cb, 
+			IntPtr pcbRead)
+		{
+			// cb bytes are read into pv starting at index 0.
+			stream.Read(pv, 0, cb);
+		}
+
+		public void Revert()
+		{
+		}
+
+		void System.Runtime.InteropServices.UCOMIStream.Seek(
+			long dlibMove, 
+			int dwOrigin, 
+			System.IntPtr plibNewPosition)
+		{
+			// The COM seek origins 0, 1 and 2 match SeekOrigin Begin, Current and End, so a plain
+			// cast maps them.
+			stream.Seek(dlibMove, (System.IO.SeekOrigin)dwOrigin);
+		}
+
+		public void SetSize(long libNewSize)
+		{
+			stream.SetLength(libNewSize);
+		}
+		
+		public void Stat(out System.Runtime.InteropServices.STATSTG pstatstg, int grfStatFlag)
+		{
+			pstatstg = new System.Runtime.InteropServices.STATSTG();
+		}
+
+		public void UnlockRegion(long libOffset, 
+			long cb, 
+			int dwLockType)
+		{
+		}
+
+		public void Write(byte[] pv, 
+			int cb, 
+			System.IntPtr pcbWritten)
+		{
+			stream.Write(pv, 0, cb);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+namespace DALSATO.GEN {
+	//
+	// NAME
+	//		DalsatoProduct
+	//
+	// SYNOPSYS
+	//		Product edition names.
+	//
+	//
+	public class DalsatoProduct {
+		/// <summary>
+		/// Index 0 is the base name, and indexes 1 to 3 are the editions.
+		/// </summary>
+		public static string[] Name = new string[4] {"Dalsato Developer", "Dalsato Developer - Standard Edition", "Dalsato Developer - Professional Edition", "Dalsato Developer - Enterprise Edition"};
+	}
+}
