@@ -1,4 +1,17 @@
 namespace DALSATO.GEN {
+	/// <summary>
+	/// The edition; each value indexes DalsatoProduct.Name. Std, Pro and Ent are the short names.
+	/// </summary>
+	public enum DalsatoProductType {
+		Generator_UNKNOWN,
+		Developer,
+		Professional,
+		Enterprise,
+		Std = Developer,
+		Pro = Professional,
+		Ent = Enterprise
+	}
+
 	//
 	// NAME
 	//		DalsatoProduct

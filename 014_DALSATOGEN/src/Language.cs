@@ -23,7 +23,7 @@ namespace DALSATO.GEN {
 		public string UserCodeEnd;
 		public int TabSize;
 		public string DisplayName;
-		public enum LanguageType { PROCEDURAL, SGML }
+		public enum LanguageType { PROCEDURAL, SGML, Programming = PROCEDURAL, Html = SGML }
 		public bool CaseSensitive;
 		public LanguageType Style;
 		public string EscapeChar;

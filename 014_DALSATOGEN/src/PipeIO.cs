@@ -3,6 +3,13 @@ using System.IO;
 using System.Threading;
 
 namespace DALSATO.GEN {
+	/// <summary>
+	/// Receives each line a PipeReader takes from its pipes.
+	/// </summary>
+	public interface PipeConsumer {
+		void WriteLine(string s);
+	}
+
 	//
 	//
 	// NAME

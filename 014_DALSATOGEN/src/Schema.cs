@@ -216,6 +216,11 @@ namespace DALSATO.GEN
   }
 
 
+  public enum SchemaTableColumnType
+  {
+    Table
+  }
+
   public class SchemaColumn
   {
     public enum ColumnType
@@ -232,6 +237,7 @@ namespace DALSATO.GEN
 
     [XmlIgnore]
     public SchemaTable TABLE = null;
+    public SchemaTableColumnType TABLE_COLUMN_TYPE;
     public bool READ_ONLY = false;
     public bool DISPLAY = true;
     public bool HIDDEN = false;

@@ -8,7 +8,9 @@ namespace DALSATO.GEN
     UNKNOWN,
     SqlServer,
     OleDb,
-    Xml
+    Xml,
+    None = UNKNOWN,
+    NONE = UNKNOWN
   }
 
   public class SchemaGeneratorConfig : System.MarshalByRefObject

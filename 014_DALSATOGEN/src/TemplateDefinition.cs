@@ -193,7 +193,14 @@ namespace DALSATO.GEN
 			YesNo,
 			List,
 			FileIn,
-			FileOut
+			FileOut,
+			PASSWORD,
+			MULTI_LINE,
+			TEXT = Text,
+			CHECKBOX = YesNo,
+			COMBOBOX = List,
+			INPUTFILE = FileIn,
+			OUTPUTFILE = FileOut
 		};
 
 		[XmlElement("ListItem", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
@@ -231,6 +238,33 @@ namespace DALSATO.GEN
 
 		[XmlAttribute()]
 		public string Default;
+	}
+
+	/// <summary>
+	/// A name and value pair stored in the definition; the compiler keeps every template variable
+	/// here.
+	/// </summary>
+	public class TemplateAttribute : MarshalByRefObject
+	{
+		[XmlAttribute()]
+		public string Name;
+
+		[XmlAttribute()]
+		public string Value;
+	}
+
+	/// <summary>
+	/// The kinds of template. Template and Custom are the compiler's names for NONE and CUSTOM.
+	/// </summary>
+	public enum GeneratorType
+	{
+		SCHEMA,
+		CSV,
+		CUSTOM,
+		XML,
+		NONE,
+		Template = NONE,
+		Custom = CUSTOM
 	}
 
 	public class TemplateDefinitionUserVariableListItem : MarshalByRefObject
