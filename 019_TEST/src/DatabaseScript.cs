@@ -90,7 +90,7 @@ namespace TEST
 				// // execute any pre script file
 				if (this.Script != null)
 				{
-					if (!File.Exists(Script)) throw new ApplicationException("Script file '" + this.Script + " 'does not exist");
+					if (!File.Exists(Script)) throw new ApplicationException("Script file '" + this.Script + "' does not exist");
 					this.ProcessScript(this.Script, true, null);
 				}
 
