@@ -22,204 +22,374 @@ namespace CodeMax
         /// (by-value assignment) accessor under the same DispId. Both must stay. DispId -512 is the
         /// standard OLE font property id, which containers recognise.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(-512), SpecialName]
-        public virtual extern void set_Font([In, MarshalAs(UnmanagedType.Interface), ComAliasName("stdole.IFontDisp")] stdole.IFontDisp ppFont);
+        public virtual extern stdole.IFontDisp Font
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(-512), SpecialName]
+            [param: In, MarshalAs(UnmanagedType.Interface), ComAliasName("stdole.IFontDisp")]
+            set;
+            [DispId(-512), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [return: MarshalAs(UnmanagedType.Interface), ComAliasName("stdole.IFontDisp")]
+            get;
+        }
         [DispId(-512), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
         public virtual extern void let_Font([In, MarshalAs(UnmanagedType.Interface), ComAliasName("stdole.IFontDisp")] stdole.IFontDisp ppFont);
-        [DispId(-512), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.Interface), ComAliasName("stdole.IFontDisp")]
-        public virtual extern stdole.IFontDisp get_Font();
         /// <summary>
         /// DispId -514 is the standard OLE Enabled property id.
         /// </summary>
-        [DispId(-514), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_Enabled([In] bool pbVal);
-        [DispId(-514), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_Enabled();
+        public virtual extern bool Enabled
+        {
+            [DispId(-514), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [DispId(-514), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+        }
         /// <summary>
         /// Window handles are exposed as 32-bit int. This matches the type library but cannot carry
         /// a full handle value in a 64-bit process. DispId -515 is the standard OLE window-handle
         /// id.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(-515), SpecialName]
-        public virtual extern int get_Window();
+        public virtual extern int Window
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(-515), SpecialName]
+            get;
+        }
         /// <summary>
         /// DispId -517 is the standard OLE Text property id. Text travels as a BSTR, so each get
         /// returns a newly allocated managed copy of the whole buffer.
         /// </summary>
-        [DispId(-517), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_Text([In, MarshalAs(UnmanagedType.BStr)] string pstrVal);
-        [DispId(-517), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Text();
+        public virtual extern string Text
+        {
+            [DispId(-517), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In, MarshalAs(UnmanagedType.BStr)]
+            set;
+            [DispId(-517), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+        }
         /// <summary>
         /// DispId 0 is the default member, matching the DefaultMember attribute on the class.
         /// Renumbering it would change what an unnamed property access on the control resolves to.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0)]
-        public virtual extern void set_ColorSyntax([In] bool pbVal);
-        [DispId(0), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_ColorSyntax();
-        [DispId(1), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_DisplayWhitespace([In] bool pbVal);
-        [DispId(1), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_DisplayWhitespace();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(2), SpecialName]
-        public virtual extern void set_ExpandTabs([In] bool pbVal);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
-        public virtual extern bool get_ExpandTabs();
-        [DispId(3), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_SmoothScrolling([In] bool pbVal);
-        [SpecialName, DispId(3), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_SmoothScrolling();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(4)]
-        public virtual extern void set_ReadOnly([In] bool pbVal);
-        [DispId(4), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_ReadOnly();
-        [DispId(5), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_LineToolTips([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(5), SpecialName]
-        public virtual extern bool get_LineToolTips();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(6), SpecialName]
-        public virtual extern void set_DisplayLeftMargin([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(6), SpecialName]
-        public virtual extern bool get_DisplayLeftMargin();
-        [DispId(7), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_EnableColumnSel([In] bool pbVal);
-        [DispId(7), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_EnableColumnSel();
-        [DispId(8), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_EnableDragDrop([In] bool pbVal);
-        [SpecialName, DispId(8), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_EnableDragDrop();
-        [DispId(9), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_Overtype([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(9)]
-        public virtual extern bool get_Overtype();
-        [DispId(10), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_SearchCaseSensitive([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(10), SpecialName]
-        public virtual extern bool get_SearchCaseSensitive();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(11), SpecialName]
-        public virtual extern void set_ReplacePreserveCase([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(11)]
-        public virtual extern bool get_ReplacePreserveCase();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(12)]
-        public virtual extern void set_SearchWholeWord([In] bool pbVal);
-        [DispId(12), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_SearchWholeWord();
-        [DispId(13), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_Modified([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(13)]
-        public virtual extern bool get_Modified();
-        [SpecialName, DispId(14), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_EnableCRLF([In] bool pbVal);
-        [DispId(14), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_EnableCRLF();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
-        public virtual extern void set_GlobalProps([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(15)]
-        public virtual extern bool get_GlobalProps();
-        [DispId(0x10), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_VScrollVisible([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x10)]
-        public virtual extern bool get_VScrollVisible();
-        [SpecialName, DispId(0x11), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_HScrollVisible([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x11), SpecialName]
-        public virtual extern bool get_HScrollVisible();
-        [DispId(0x12), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_EnableVSplitter([In] bool pbVal);
-        [DispId(0x12), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_EnableVSplitter();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x13), SpecialName]
-        public virtual extern void set_EnableHSplitter([In] bool pbVal);
-        [SpecialName, DispId(0x13), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern bool get_EnableHSplitter();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(20)]
-        public virtual extern void set_Language([In, MarshalAs(UnmanagedType.BStr)] string pstrVal);
-        [DispId(20), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_Language();
+        public virtual extern bool ColorSyntax
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0)]
+            [param: In]
+            set;
+            [DispId(0), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+        }
+        public virtual extern bool DisplayWhitespace
+        {
+            [DispId(1), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [DispId(1), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern bool ExpandTabs
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(2), SpecialName]
+            [param: In]
+            set;
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
+            get;
+        }
+        public virtual extern bool SmoothScrolling
+        {
+            [DispId(3), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [SpecialName, DispId(3), MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern bool ReadOnly
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(4)]
+            [param: In]
+            set;
+            [DispId(4), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern bool LineToolTips
+        {
+            [DispId(5), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(5), SpecialName]
+            get;
+        }
+        public virtual extern bool DisplayLeftMargin
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(6), SpecialName]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(6), SpecialName]
+            get;
+        }
+        public virtual extern bool EnableColumnSel
+        {
+            [DispId(7), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [DispId(7), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+        }
+        public virtual extern bool EnableDragDrop
+        {
+            [DispId(8), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [SpecialName, DispId(8), MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern bool Overtype
+        {
+            [DispId(9), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(9)]
+            get;
+        }
+        public virtual extern bool SearchCaseSensitive
+        {
+            [DispId(10), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(10), SpecialName]
+            get;
+        }
+        public virtual extern bool ReplacePreserveCase
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(11), SpecialName]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(11)]
+            get;
+        }
+        public virtual extern bool SearchWholeWord
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(12)]
+            [param: In]
+            set;
+            [DispId(12), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern bool Modified
+        {
+            [DispId(13), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(13)]
+            get;
+        }
+        public virtual extern bool EnableCRLF
+        {
+            [SpecialName, DispId(14), MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [DispId(14), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+        }
+        public virtual extern bool GlobalProps
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(15)]
+            get;
+        }
+        public virtual extern bool VScrollVisible
+        {
+            [DispId(0x10), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x10)]
+            get;
+        }
+        public virtual extern bool HScrollVisible
+        {
+            [SpecialName, DispId(0x11), MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x11), SpecialName]
+            get;
+        }
+        public virtual extern bool EnableVSplitter
+        {
+            [DispId(0x12), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [DispId(0x12), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern bool EnableHSplitter
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x13), SpecialName]
+            [param: In]
+            set;
+            [SpecialName, DispId(0x13), MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern string Language
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(20)]
+            [param: In, MarshalAs(UnmanagedType.BStr)]
+            set;
+            [DispId(20), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+        }
         /// <summary>
         /// TabSize, TopIndex and UndoLimit are plain 32-bit values. Any range checks happen in the
         /// native control, not here.
         /// </summary>
-        [DispId(0x15), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_TabSize([In] int plVal);
-        [DispId(0x15), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern int get_TabSize();
-        [DispId(0x16), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_TopIndex([In] int plVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x16), SpecialName]
-        public virtual extern int get_TopIndex();
-        [DispId(0x17), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_UndoLimit([In] int plVal);
-        [DispId(0x17), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern int get_UndoLimit();
-        [DispId(0x18), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern int get_CurrentView();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x19), SpecialName]
-        public virtual extern int get_TextLength();
+        public virtual extern int TabSize
+        {
+            [DispId(0x15), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [DispId(0x15), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern int TopIndex
+        {
+            [DispId(0x16), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x16), SpecialName]
+            get;
+        }
+        public virtual extern int UndoLimit
+        {
+            [DispId(0x17), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [DispId(0x17), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern int CurrentView
+        {
+            [DispId(0x18), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+            [DispId(0x18), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+        }
+        public virtual extern int TextLength
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x19), SpecialName]
+            get;
+        }
         /// <summary>
         /// Length values come in plain and "Logical" variants under separate DispIds. Keep each
         /// pair distinct when calling them, because the two are not interchangeable.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x67), SpecialName]
-        public virtual extern int get_TextLengthLogical();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x1a)]
-        public virtual extern int get_LineCount();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x1b)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_CurrentWord();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1c), SpecialName]
-        public virtual extern int get_CurrentWordLength();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x69), SpecialName]
-        public virtual extern int get_CurrentWordLengthLogical();
+        public virtual extern int TextLengthLogical
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x67), SpecialName]
+            get;
+        }
+        public virtual extern int LineCount
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x1a)]
+            get;
+        }
+        public virtual extern string CurrentWord
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x1b)]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+        }
+        public virtual extern int CurrentWordLength
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1c), SpecialName]
+            get;
+        }
+        public virtual extern int CurrentWordLengthLogical
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x69), SpecialName]
+            get;
+        }
         /// <summary>
         /// AutoIndentMode and the other cm* enum parameters cross the interface as 32-bit integers.
         /// Their member values must match the native definitions.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1d), SpecialName]
-        public virtual extern void set_AutoIndentMode([In] cmAutoIndentMode plVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x1d)]
-        public virtual extern cmAutoIndentMode get_AutoIndentMode();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(30), SpecialName]
-        public virtual extern int get_ViewCount();
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x1f)]
-        public virtual extern void set_VSplitterPos([In] int plVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1f), SpecialName]
-        public virtual extern int get_VSplitterPos();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x20), SpecialName]
-        public virtual extern void set_HSplitterPos([In] int plVal);
-        [SpecialName, DispId(0x20), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern int get_HSplitterPos();
-        [DispId(0x21), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_FindText([In, MarshalAs(UnmanagedType.BStr)] string pstrVal);
-        [SpecialName, DispId(0x21), MethodImpl(MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_FindText();
-        [DispId(0x22), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_ReplText([In, MarshalAs(UnmanagedType.BStr)] string pstrVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x22)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_ReplText();
-        [SpecialName, DispId(0x57), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_LineNumbering([In] bool pbVal);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x57)]
-        public virtual extern bool get_LineNumbering();
+        public virtual extern cmAutoIndentMode AutoIndentMode
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1d), SpecialName]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x1d)]
+            get;
+        }
+        public virtual extern int ViewCount
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(30), SpecialName]
+            get;
+        }
+        public virtual extern int VSplitterPos
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x1f)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x1f), SpecialName]
+            get;
+        }
+        public virtual extern int HSplitterPos
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x20), SpecialName]
+            [param: In]
+            set;
+            [SpecialName, DispId(0x20), MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern string FindText
+        {
+            [DispId(0x21), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In, MarshalAs(UnmanagedType.BStr)]
+            set;
+            [SpecialName, DispId(0x21), MethodImpl(MethodImplOptions.InternalCall)]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+        }
+        public virtual extern string ReplText
+        {
+            [DispId(0x22), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In, MarshalAs(UnmanagedType.BStr)]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x22)]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+        }
+        public virtual extern bool LineNumbering
+        {
+            [SpecialName, DispId(0x57), MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x57)]
+            get;
+        }
         /// <summary>
         /// LineNumberStart sets the number displayed for the first line. It does not change the
         /// line indices that the other methods take.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x58)]
-        public virtual extern void set_LineNumberStart([In] int plVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x58)]
-        public virtual extern int get_LineNumberStart();
-        [DispId(0x59), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_LineNumberStyle([In] cmLineNumStyle plStyle);
-        [DispId(0x59), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern cmLineNumStyle get_LineNumberStyle();
+        public virtual extern int LineNumberStart
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x58)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x58)]
+            get;
+        }
+        public virtual extern cmLineNumStyle LineNumberStyle
+        {
+            [DispId(0x59), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [DispId(0x59), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+        }
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x23)]
         [return: MarshalAs(UnmanagedType.BStr)]
         public virtual extern string GetWord([In, MarshalAs(UnmanagedType.Interface)] Position Pos);
@@ -351,23 +521,35 @@ namespace CodeMax
         /// SelText shares DispId 0x4a for get and set. Setting it goes through the same native call
         /// that replaces the current selection.
         /// </summary>
-        [DispId(0x4a), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string get_SelText();
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x4a)]
-        public virtual extern void set_SelText([In, MarshalAs(UnmanagedType.BStr)] string pstrVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x4b)]
-        public virtual extern void set_SelBounds([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x4b), SpecialName]
-        public virtual extern bool get_SelBounds();
+        public virtual extern string SelText
+        {
+            [DispId(0x4a), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x4a)]
+            [param: In, MarshalAs(UnmanagedType.BStr)]
+            set;
+        }
+        public virtual extern bool SelBounds
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x4b)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x4b), SpecialName]
+            get;
+        }
         [DispId(0x4c), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetFontStyle([In] cmFontStyleItem lFontStyleItem, [In] cmFontStyle byFontStyle);
         [DispId(0x4d), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern cmFontStyle GetFontStyle([In] cmFontStyleItem lFontStyleItem);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x4e)]
-        public virtual extern void set_SearchRegExp([In] bool pbVal);
-        [DispId(0x4e), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern bool get_SearchRegExp();
+        public virtual extern bool SearchRegExp
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x4e)]
+            [param: In]
+            set;
+            [DispId(0x4e), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            get;
+        }
         /// <summary>
         /// Each line carries one 32-bit caller-defined value. Any meaning it has belongs to the
         /// caller alone.
@@ -398,26 +580,42 @@ namespace CodeMax
         [MethodImpl(MethodImplOptions.InternalCall), DispId(90)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern Rect PosFromChar([In, MarshalAs(UnmanagedType.Interface)] Position pPos);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x5b), SpecialName]
-        public virtual extern void set_HideSel([In] bool pbVal);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x5b)]
-        public virtual extern bool get_HideSel();
-        [DispId(0x5c), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_HighlightedLine([In] int plLine);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x5c)]
-        public virtual extern int get_HighlightedLine();
-        [DispId(0x5d), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_NormalizeCase([In] bool pbVal);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x5d)]
-        public virtual extern bool get_NormalizeCase();
+        public virtual extern bool HideSel
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x5b), SpecialName]
+            [param: In]
+            set;
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x5b)]
+            get;
+        }
+        public virtual extern int HighlightedLine
+        {
+            [DispId(0x5c), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x5c)]
+            get;
+        }
+        public virtual extern bool NormalizeCase
+        {
+            [DispId(0x5d), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x5d)]
+            get;
+        }
         [DispId(0x5e), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetDivider([In] int lLine, [In] bool bVal);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x5f)]
         public virtual extern bool GetDivider([In] int lLine);
-        [DispId(0x60), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        public virtual extern void set_OvertypeCaret([In] bool pbVal);
-        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x60)]
-        public virtual extern bool get_OvertypeCaret();
+        public virtual extern bool OvertypeCaret
+        {
+            [DispId(0x60), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [param: In]
+            set;
+            [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(0x60)]
+            get;
+        }
         /// <summary>
         /// byImages is a single byte per line, so at most eight margin-image flags fit in it.
         /// </summary>
@@ -429,21 +627,29 @@ namespace CodeMax
         /// hImageList is the raw native image-list handle, as opposed to the ImageList object
         /// property at DispId 100.
         /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x63), SpecialName]
-        public virtual extern void set_hImageList([In] uint phImageList);
-        [SpecialName, DispId(0x63), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern uint get_hImageList();
+        public virtual extern uint hImageList
+        {
+            [MethodImpl(MethodImplOptions.InternalCall), DispId(0x63), SpecialName]
+            [param: In]
+            set;
+            [SpecialName, DispId(0x63), MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
         /// <summary>
         /// ImageList repeats the Font pattern: get, let and set all share DispId 100. The argument
         /// is passed as IDispatch, so any object handed in must be COM-visible.
         /// </summary>
-        [DispId(100), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
-        [return: MarshalAs(UnmanagedType.IDispatch)]
-        public virtual extern object get_ImageList();
+        public virtual extern object ImageList
+        {
+            [DispId(100), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+            [return: MarshalAs(UnmanagedType.IDispatch)]
+            get;
+            [DispId(100), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In, MarshalAs(UnmanagedType.IDispatch)]
+            set;
+        }
         [DispId(100), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
         public virtual extern void let_ImageList([In, MarshalAs(UnmanagedType.IDispatch)] object ppImageList);
-        [DispId(100), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_ImageList([In, MarshalAs(UnmanagedType.IDispatch)] object ppImageList);
         /// <summary>
         /// DispId -552 is the standard about-box id. TypeLibFunc 0x40 marks the method hidden, so
         /// object browsers do not list it.
@@ -467,33 +673,43 @@ namespace CodeMax
         public virtual extern int ViewColToBufferCol([In] int lLine, [In] int lViewCol);
         [DispId(0x6b), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern int BufferColToViewCol([In] int lLine, [In] int lBuffCol);
-        [DispId(0x6c), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern int get_SelLength();
-        [SpecialName, DispId(0x6d), MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern int get_SelLengthLogical();
-        [DispId(110), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_BorderStyle([In] cmBorderStyle plBorderStyle);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(110)]
-        public virtual extern cmBorderStyle get_BorderStyle();
+        public virtual extern int SelLength
+        {
+            [DispId(0x6c), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern int SelLengthLogical
+        {
+            [SpecialName, DispId(0x6d), MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+        }
+        public virtual extern cmBorderStyle BorderStyle
+        {
+            [DispId(110), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(110)]
+            get;
+        }
         /// <summary>
         /// hWnd has the same 32-bit int width as Window.
         /// </summary>
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x6f)]
-        public virtual extern int get_hWnd();
-        /// <summary>
-        /// The CurrentView setter shares DispId 0x18 with the getter declared earlier. It sits here
-        /// because members follow the interface's vtable order, so it must not be moved next to its
-        /// getter.
-        /// </summary>
-        [DispId(0x18), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_CurrentView([In] int plVal);
+        public virtual extern int hWnd
+        {
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x6f)]
+            get;
+        }
         /// <summary>
         /// StealKeys is the last member in the interface's vtable order. New members must not be
         /// inserted before it.
         /// </summary>
-        [DispId(0x70), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
-        public virtual extern void set_StealKeys([In] bool pbVal);
-        [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x70)]
-        public virtual extern bool get_StealKeys();
+        public virtual extern bool StealKeys
+        {
+            [DispId(0x70), SpecialName, MethodImpl(MethodImplOptions.InternalCall)]
+            [param: In]
+            set;
+            [SpecialName, MethodImpl(MethodImplOptions.InternalCall), DispId(0x70)]
+            get;
+        }
     }
 }
