@@ -128,7 +128,7 @@ namespace Dalsato.Sample
 		}
 	}
 
-	public abstract class DataAccessTransaction
+	public abstract partial class DataAccessTransaction
 	{
 		protected System.Security.Principal.IPrincipal user;
 		protected string connection;
@@ -250,7 +250,7 @@ namespace Dalsato.Sample
 	/// This class is internal.  <see cref="DataAccessController"/>  <see cref="DataAccessTransaction"/>
 	/// For public use read the appropriate classes
 	/// </summary>
-	public class OleDbDataAccessTransaction: DataAccessTransaction
+	public partial class OleDbDataAccessTransaction: DataAccessTransaction
 	{
 		//ensure that the connection object is not closed prematurely!!!
 		private static System.Collections.Hashtable cache=new System.Collections.Hashtable();
@@ -318,8 +318,12 @@ namespace Dalsato.Sample
 			// stays false and TransactionComplete is never raised.
 			base.RollbackTransaction();
 		}
+		// Writes the objects queued in this transaction (implemented where the data objects live).
+		partial void FlushQueue();
 		public override void CommitTransaction()
 		{
+			if(trn!=null)
+				FlushQueue();
 			if(trn!=null)
 			{
 				// Same ordering as rollback: the field is cleared first, so a failing Commit
@@ -368,9 +372,24 @@ namespace Dalsato.Sample
 		/// </summary>
 		public static string ConnectionString
 		{
+			get
+			{
+				return connection;
+			}
 			set
 			{
 				connection = value;
+			}
+		}
+
+		/// <summary>
+		/// The ADO.NET driver the transactions use.
+		/// </summary>
+		public static string DriverType
+		{
+			get
+			{
+				return typeof(OleDbConnection).Namespace;
 			}
 		}
 

@@ -398,6 +398,7 @@ namespace Dalsato.Sample
         Win2K,
         WinMe,
         Linux,
+        Windows,
     }
 
     public enum OperationType

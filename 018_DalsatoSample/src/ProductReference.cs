@@ -24,6 +24,9 @@ namespace Dalsato.Sample {
                   _ReadOnly = ReadOnly;
             }
 
+            internal ProductReference(Product v) : this(v,false) {
+            }
+
             public ProductReference(ProductID i,bool ReadOnly) {
                   id = i;
                   original_id = i;
@@ -79,6 +82,18 @@ namespace Dalsato.Sample {
                   _Product = b;
             }
             
+            /// <summary>
+            /// The loaded product, null while only the ID is known; null clears the product and keeps the ID.
+            /// </summary>
+            internal Product Data {
+                  get { return _Product; }
+                  set { if(value == null) _Product = null; else Set(value); }
+            }
+
+            internal ProductID ID {
+                  get { return id; }
+            }
+
             internal Product GetOriginal(DataAccessTransaction t) {
                 // Reads the original product lazily, caching it so later calls reuse the same
                 // object.

@@ -569,11 +569,14 @@ namespace UserInterface
             // help files and application definition (ADX) are all found
             Environment.CurrentDirectory = Path.GetDirectoryName(Application.ExecutablePath);
 
-            // Relative to the executable directory, this goes up two levels. The help, read-me and
-            // definition files are then opened with a further "..\" prefix, so they are expected
-            // three levels above the executable. Any later change of working directory breaks
-            // those relative paths.
-            Directory.SetCurrentDirectory(@"..\..");
+            // The executable sits in the shared bin folder, so the working directory is this
+            // project's src folder, beside bin; the database is found there. The help, read-me and
+            // definition files are then opened with a further "..\" prefix, so they are expected in
+            // 025_UserInterface. Any later change of working directory breaks those relative paths.
+            Directory.SetCurrentDirectory(@"..\025_UserInterface\src");
+
+            // Every button starts its transaction for the thread's principal.
+            DataAccessController.UseThreadPrincipal = true;
         }
 
         /// <summary>
