@@ -1,10 +1,10 @@
-using DALSATO.APPGEN.STD.AppGen;
 using System;
 using System.ComponentModel;
 using System.Data.OleDb;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 
+namespace DALSATO.APPGEN.STD {
 /// <summary>
 /// A field whose value comes from one of the application's named enums.
 /// </summary>
@@ -52,4 +52,5 @@ public class EnumAppField : SimpleAppField {
             }
         }
     }
+}
 }

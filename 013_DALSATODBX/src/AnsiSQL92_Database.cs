@@ -92,7 +92,7 @@ namespace DALSATO.DBX
 			string typecreate = "";
 			switch(t.Type)
 			{
-				case AppGen.FieldType.Text:
+				case AppGen.FieldType.String:
 				{
 					TextAppField tf =(TextAppField) t;
 					// A fixed length is used only when minimum and maximum agree and are non-zero,
@@ -115,7 +115,7 @@ namespace DALSATO.DBX
 					typecreate =  "INT";
 					break;
 
-				case AppGen.FieldType.Numeric:
+				case AppGen.FieldType.Decimal:
 				{
 					NumericAppField  nf = (NumericAppField) t;				
 					// If either scale or precision is set, both go into the type, so precision 12
@@ -131,15 +131,15 @@ namespace DALSATO.DBX
 					typecreate =  "FLOAT";
 					break;
 		
-				case AppGen.FieldType.Money:
+				case AppGen.FieldType.Currency:
 					typecreate =  "DECIMAL(10,4)";
 					break;
 
-				case AppGen.FieldType.Price:
+				case AppGen.FieldType.Percentage:
 					typecreate =  "DECIMAL(10,2)";
 					break;
 
-				case AppGen.FieldType.Flag :
+				case AppGen.FieldType.Boolean :
 					typecreate =  "BOOLEAN";
 					break;
 
@@ -147,15 +147,15 @@ namespace DALSATO.DBX
 					typecreate =  "DATETIME";
 					break;
 
-				case AppGen.FieldType.DateTime :
+				case AppGen.FieldType.Time :
 					typecreate =  "DATETIME";
 					break;
 
-				case AppGen.FieldType.Performance:
+				case AppGen.FieldType.Duration:
 					typecreate =  "VARCHAR(30)";
 					break;
 
-				case AppGen.FieldType.Sequence:
+				case AppGen.FieldType.Lookup:
 					typecreate =  "INT";
 					break;
 				
@@ -274,7 +274,7 @@ namespace DALSATO.DBX
 
 		/// <summary>
 		/// Returns the member name of OleDbType used for a field's parameter. Text-like fields
-		/// (Text, Performance, Enum) all use VarWChar, because they are stored as character
+		/// (String, Duration, Enum) all use VarWChar, because they are stored as character
 		/// columns.
 		/// </summary>
 		public override string EnumType(AppGen.FieldType typ)
@@ -282,7 +282,7 @@ namespace DALSATO.DBX
 			string txt= "";
 			switch(typ)
 			{				
-				case AppGen.FieldType.Text          : 
+				case AppGen.FieldType.String          : 
 					txt = "VarWChar";
 					break;
 				
@@ -290,7 +290,7 @@ namespace DALSATO.DBX
 					txt = "Integer";
 					break;
 				
-				case AppGen.FieldType.Numeric       :
+				case AppGen.FieldType.Decimal       :
 					txt = "Decimal";
 					break;
 				
@@ -298,15 +298,15 @@ namespace DALSATO.DBX
 					txt = "Double";
 					break;
 				
-				case AppGen.FieldType.Money         : 
+				case AppGen.FieldType.Currency         : 
 					txt = "Currency";
 					break;
 				
-				case AppGen.FieldType.Price         : 
+				case AppGen.FieldType.Percentage         : 
 					txt = "Decimal";
 					break;
 				
-				case AppGen.FieldType.Flag          : 
+				case AppGen.FieldType.Boolean          : 
 					txt = "Boolean";
 					break;
 				
@@ -314,7 +314,7 @@ namespace DALSATO.DBX
 					txt = "DBDate";
 					break;
 				
-				case AppGen.FieldType.DateTime      : 
+				case AppGen.FieldType.Time      : 
 					txt = "DBTimeStamp";
 					break;
 				
@@ -322,11 +322,11 @@ namespace DALSATO.DBX
 					txt = "Binary";
 					break;
 				
-				case AppGen.FieldType.Performance   : 
+				case AppGen.FieldType.Duration   : 
 					txt = "VarWChar";
 					break;
 				
-				case AppGen.FieldType.Sequence      : 
+				case AppGen.FieldType.Lookup      : 
 					txt = "Integer";
 					break;
 				
@@ -354,7 +354,7 @@ namespace DALSATO.DBX
 			string cs= "";
 			switch(t)
 			{				
-				case AppGen.FieldType.Text          : 
+				case AppGen.FieldType.String          : 
 					cs = "System.Convert.ToString(" + value + ")";
 					break;
 				
@@ -362,7 +362,7 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Numeric       :
+				case AppGen.FieldType.Decimal       :
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
@@ -370,15 +370,15 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDouble(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Money         : 
+				case AppGen.FieldType.Currency         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Price         : 
+				case AppGen.FieldType.Percentage         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Flag          : 
+				case AppGen.FieldType.Boolean          : 
 					cs = "System.Convert.ToBoolean(" + value + ")";
 					break;
 				
@@ -386,18 +386,18 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.DateTime      : 
+				case AppGen.FieldType.Time      : 
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Performance   : 
-					// A Performance value is parsed as a TimeSpan and turned back into its string
+				case AppGen.FieldType.Duration   : 
+					// A Duration value is parsed as a TimeSpan and turned back into its string
 					// form, so the written text is in TimeSpan format and a value that does not
 					// parse throws in the generated code.
 					cs = "System.TimeSpan.Parse(Convert.ToString(" + value + ")).ToString()";
 					break;
 				
-				case AppGen.FieldType.Sequence      : 
+				case AppGen.FieldType.Lookup      : 
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
@@ -431,7 +431,7 @@ namespace DALSATO.DBX
 			string cs= "";
 			switch(t)
 			{				
-				case AppGen.FieldType.Text          : 
+				case AppGen.FieldType.String          : 
 					cs = "System.Convert.ToString(" + value + ")";
 					break;
 				
@@ -439,7 +439,7 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Numeric       :
+				case AppGen.FieldType.Decimal       :
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
@@ -447,15 +447,15 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDouble(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Money         : 
+				case AppGen.FieldType.Currency         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Price         : 
+				case AppGen.FieldType.Percentage         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Flag          : 
+				case AppGen.FieldType.Boolean          : 
 					cs = "System.Convert.ToBoolean(" + value + ")";
 					break;
 				
@@ -463,16 +463,16 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.DateTime      : 
+				case AppGen.FieldType.Time      : 
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Performance   : 
+				case AppGen.FieldType.Duration   : 
 					// Reverses the write side: the stored text is parsed back into a TimeSpan.
 					cs = "System.TimeSpan.Parse(Convert.ToString(" + value + "))";
 					break;
 				
-				case AppGen.FieldType.Sequence      : 
+				case AppGen.FieldType.Lookup      : 
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
@@ -567,15 +567,15 @@ namespace DALSATO.DBX
 		}
 		
 		/// <summary>
-		/// Returns the member name of OdbcType for a field's parameter; Money and Price use Numeric
-		/// here, while the OLE DB mapping uses Currency for Money.
+		/// Returns the member name of OdbcType for a field's parameter; Currency and Percentage use Numeric
+		/// here, while the OLE DB mapping binds Currency as OleDbType.Currency.
 		/// </summary>
 		public override string EnumType(AppGen.FieldType typ)
 		{
 			string txt= "";
 			switch(typ)
 			{				
-				case AppGen.FieldType.Text          : 
+				case AppGen.FieldType.String          : 
 					txt = "NVarChar";
 					break;
 				
@@ -583,7 +583,7 @@ namespace DALSATO.DBX
 					txt = "Int";
 					break;
 				
-				case AppGen.FieldType.Numeric       :
+				case AppGen.FieldType.Decimal       :
 					txt = "Numeric";
 					break;
 				
@@ -591,15 +591,15 @@ namespace DALSATO.DBX
 					txt = "Double";
 					break;
 				
-				case AppGen.FieldType.Money         : 
+				case AppGen.FieldType.Currency         : 
 					txt = "Numeric";
 					break;
 				
-				case AppGen.FieldType.Price         : 
+				case AppGen.FieldType.Percentage         : 
 					txt = "Numeric";
 					break;
 				
-				case AppGen.FieldType.Flag          : 
+				case AppGen.FieldType.Boolean          : 
 					txt = "Bit";
 					break;
 				
@@ -607,7 +607,7 @@ namespace DALSATO.DBX
 					txt = "Date";
 					break;
 				
-				case AppGen.FieldType.DateTime      : 
+				case AppGen.FieldType.Time      : 
 					txt = "DateTime";
 					break;
 				
@@ -615,11 +615,11 @@ namespace DALSATO.DBX
 					txt = "Image";
 					break;
 				
-				case AppGen.FieldType.Performance   : 
+				case AppGen.FieldType.Duration   : 
 					txt = "NVarChar";
 					break;
 				
-				case AppGen.FieldType.Sequence      : 
+				case AppGen.FieldType.Lookup      : 
 					txt = "Int";
 					break;
 				
@@ -647,7 +647,7 @@ namespace DALSATO.DBX
 			string cs= "";
 			switch(t)
 			{				
-				case AppGen.FieldType.Text          : 
+				case AppGen.FieldType.String          : 
 					cs = "System.Convert.ToString(" + value + ")";
 					break;
 				
@@ -655,7 +655,7 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Numeric       :
+				case AppGen.FieldType.Decimal       :
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
@@ -663,15 +663,15 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDouble(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Money         : 
+				case AppGen.FieldType.Currency         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Price         : 
+				case AppGen.FieldType.Percentage         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Flag          : 
+				case AppGen.FieldType.Boolean          : 
 					cs = "System.Convert.ToBoolean(" + value + ")";
 					break;
 				
@@ -679,15 +679,15 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.DateTime      : 
+				case AppGen.FieldType.Time      : 
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Performance   : 
+				case AppGen.FieldType.Duration   : 
 					cs = "System.TimeSpan.Parse(Convert.ToString(" + value + ")).ToString()";
 					break;
 				
-				case AppGen.FieldType.Sequence      : 
+				case AppGen.FieldType.Lookup      : 
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
@@ -719,7 +719,7 @@ namespace DALSATO.DBX
 			string cs= "";
 			switch(t)
 			{				
-				case AppGen.FieldType.Text          : 
+				case AppGen.FieldType.String          : 
 					cs = "System.Convert.ToString(" + value + ")";
 					break;
 				
@@ -727,7 +727,7 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Numeric       :
+				case AppGen.FieldType.Decimal       :
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
@@ -735,15 +735,15 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDouble(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Money         : 
+				case AppGen.FieldType.Currency         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Price         : 
+				case AppGen.FieldType.Percentage         : 
 					cs = "System.Convert.ToDecimal(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Flag          : 
+				case AppGen.FieldType.Boolean          : 
 					cs = "System.Convert.ToBoolean(" + value + ")";
 					break;
 				
@@ -751,15 +751,15 @@ namespace DALSATO.DBX
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.DateTime      : 
+				case AppGen.FieldType.Time      : 
 					cs = "System.Convert.ToDateTime(" + value + ")";
 					break;
 				
-				case AppGen.FieldType.Performance   : 
+				case AppGen.FieldType.Duration   : 
 					cs = "System.TimeSpan.Parse(Convert.ToString(" + value + "))";
 					break;
 				
-				case AppGen.FieldType.Sequence      : 
+				case AppGen.FieldType.Lookup      : 
 					cs = "System.Convert.ToInt32(" + value + ")";
 					break;
 				

@@ -81,7 +81,7 @@ namespace DALSATO.DBX
 			string typecreate = "";
 			switch(t.Type)
 			{
-				case AppGen.FieldType.Text:
+				case AppGen.FieldType.String:
 				{
 					TextAppField tf =(TextAppField) t;
 					// Lengths below 256 fit a Text column, so 255 gives Text(255); longer limits
@@ -101,7 +101,7 @@ namespace DALSATO.DBX
 					typecreate =  "Integer";
 					break;
 
-				case AppGen.FieldType.Numeric:
+				case AppGen.FieldType.Decimal:
 				{
 					NumericAppField  nf = (NumericAppField) t;				
 					// As with ANSI, either setting being non-zero writes both, so precision 8 with
@@ -116,15 +116,15 @@ namespace DALSATO.DBX
 					typecreate =  "Double";
 					break;
 		
-				case AppGen.FieldType.Money:
+				case AppGen.FieldType.Currency:
 					typecreate =  "Currency";
 					break;
 
-				case AppGen.FieldType.Price:
+				case AppGen.FieldType.Percentage:
 					typecreate =  "Numeric(12,4)";
 					break;
 
-				case AppGen.FieldType.Flag :
+				case AppGen.FieldType.Boolean :
 					typecreate =  "YesNo";
 					break;
 
@@ -132,8 +132,8 @@ namespace DALSATO.DBX
 					typecreate =  "Date";
 					break;
 
-				case AppGen.FieldType.DateTime :
-					// Access has one date type, so DateTime fields share the Date column type.
+				case AppGen.FieldType.Time :
+					// Access has one date type, so Time fields share the Date column type.
 					typecreate =  "Date";
 					break;
 
@@ -141,11 +141,11 @@ namespace DALSATO.DBX
 					typecreate =  "LongBinary";
 					break;
 
-				case AppGen.FieldType.Performance:
+				case AppGen.FieldType.Duration:
 					typecreate =  "Text(30)";
 					break;
 
-				case AppGen.FieldType.Sequence:
+				case AppGen.FieldType.Lookup:
 					typecreate =  "Integer";
 					break;
 				
@@ -164,11 +164,11 @@ namespace DALSATO.DBX
 			if(t == null)
 				return "System.DBNull.Value";
 
-			// Date and DateTime fields use DateTime.MinValue as their empty value rather than
+			// Date and Time fields use DateTime.MinValue as their empty value rather than
 			// DBNull; every other field, and a null field, uses DBNull.
 			if(t is SimpleAppField &&
 				(((SimpleAppField)t).Type == AppGen.FieldType.Date ||
-				 ((SimpleAppField)t).Type == AppGen.FieldType.DateTime))
+				 ((SimpleAppField)t).Type == AppGen.FieldType.Time))
 				return "System.DateTime.MinValue";
 
 			return "System.DBNull.Value";
@@ -233,9 +233,9 @@ namespace DALSATO.DBX
 			string txt= "";
 			switch(typ)
 			{				
-				// Only DateTime differs from the base OLE DB mapping and is sent as Date; every
+				// Only Time differs from the base OLE DB mapping and is sent as Date; every
 				// other type uses the base mapping.
-				case AppGen.FieldType.DateTime : 
+				case AppGen.FieldType.Time : 
 					txt = "Date";
 					break;
 

@@ -3,7 +3,8 @@ using System.Data.Odbc;
 using System.Data.OleDb;
 using DALSATO.GEN;
 using DALSATO.APPGEN;
-using DALSATO.APPGEN.STD.AppGen;
+using DALSATO.APPGEN.STD;
+using static DALSATO.APPGEN.STD.AppGen;
 using AppGen = DALSATO.APPGEN.STD.AppGen;
 
 namespace DALSATO.DBX
@@ -91,7 +92,7 @@ namespace DALSATO.DBX
       string s="" ;
       switch (t.Type)
       {
-          case AppGen.FieldType.ASTEXT : TextAppField f=(TextAppField)t ;
+          case AppGen.FieldType.String : TextAppField f=(TextAppField)t ;
             // Equal, nonzero minimum and maximum lengths give a fixed-width CHAR; a zero maximum
             // counts as unbounded and falls through to TEXT.
             if (f.MaximumLength==f.MinimumLength && f.MaximumLength!=0)
@@ -102,10 +103,10 @@ namespace DALSATO.DBX
             else 
                s="TEXT";
             break ;
-          case AppGen.FieldType.ASINT :
+          case AppGen.FieldType.Integer :
             s="INT" ;
             break ;
-					case AppGen.FieldType.ASNUMERIC : NumericAppField nf=(NumericAppField)t ;
+					case AppGen.FieldType.Decimal : NumericAppField nf=(NumericAppField)t ;
 						// Numeric values are stored as text. Two extra characters are allowed
 						// beyond the precision, so precision 10 gives VARCHAR( 12). With neither
 						// scale nor precision set, the width is 24.
@@ -114,39 +115,39 @@ namespace DALSATO.DBX
 						else 
               s="VARCHAR( "+24+")";
 						break ;
-					case AppGen.FieldType.ASFLOAT : 
+					case AppGen.FieldType.Float : 
             s="DOUBLE" ;
 						break ;
-					case AppGen.FieldType.ASCURRENCY : 
+					case AppGen.FieldType.Currency : 
             // Currency kinds are stored as text, to match the string conversion and NVarChar
             // parameter type in MySql_Odbc.
             s="VARCHAR(18)" ;
 						break ;
-					case AppGen.FieldType.ASXCURRENCY : 
+					case AppGen.FieldType.Percentage : 
             s="VARCHAR(15)" ;
 						break ;
-					case AppGen.FieldType.ASBOOLEAN : 
+					case AppGen.FieldType.Boolean : 
             s="BIT" ;
 						break ;
-					case AppGen.FieldType.ASDATE : 
+					case AppGen.FieldType.Date : 
             s="DATETIME" ;
 						break ;
-					case AppGen.FieldType.ASDATETIME : 
+					case AppGen.FieldType.Time : 
             s="DATETIME" ;
 						break ;
-					case AppGen.FieldType.ASTIME : 
-            // Time values are kept as text rather than in a date column.
+					case AppGen.FieldType.Duration : 
+            // Duration values are kept as text rather than in a date column.
             s="VARCHAR(30)" ;
 						break ;
-					case AppGen.FieldType.ASAUTOID : 
+					case AppGen.FieldType.Lookup : 
             s="INT" ;
 						break ;
-      case AppGen.FieldType.ASENUM : 
+      case AppGen.FieldType.Enum : 
                 // The width of 64 limits the longest enum member name that can be stored.
                 if (!(t is EnumAppField)) throw new GeneratorException("Enum field must be of the correct type") ;
                 s="VARCHAR(64)" ;
                 break ;
-					case AppGen.FieldType.ASBLOB : 
+					case AppGen.FieldType.Binary : 
             s="BLOB" ;
 						break ;
           default : throw new GeneratorException("Unhandled type '"+t+"' (as1)");
@@ -185,13 +186,13 @@ namespace DALSATO.DBX
       string s="" ;
       switch (typ)
       {
-					case AppGen.FieldType.ASNUMERIC : 
+					case AppGen.FieldType.Decimal : 
             s="NVarChar" ;
 						break ;
-					case AppGen.FieldType.ASCURRENCY : 
+					case AppGen.FieldType.Currency : 
             s="NVarChar" ;
 						break ;
-					case AppGen.FieldType.ASXCURRENCY : 
+					case AppGen.FieldType.Percentage : 
 						s="NVarChar" ;
             break ;
           default:
@@ -211,13 +212,13 @@ namespace DALSATO.DBX
        string s ="" ;
         switch (t)
         {
-					case AppGen.FieldType.ASNUMERIC : 
+					case AppGen.FieldType.Decimal : 
                   s="System.Convert.ToString("+value+")";
 						      break ;
-					case AppGen.FieldType.ASCURRENCY : 
+					case AppGen.FieldType.Currency : 
                   s="System.Convert.ToString("+value+")";
 						      break ;
-					case AppGen.FieldType.ASXCURRENCY : 
+					case AppGen.FieldType.Percentage : 
                   s="System.Convert.ToString("+value+")";
 						  break ;
             default:

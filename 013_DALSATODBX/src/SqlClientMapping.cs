@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using DALSATO.GEN;
-using DALSATO.APPGEN.STD.AppGen ;
+using static DALSATO.APPGEN.STD.AppGen ;
 using AppGen = DALSATO.APPGEN.STD.AppGen ;
 
 namespace DALSATO.DBX
@@ -55,19 +55,19 @@ namespace DALSATO.DBX
 
         switch (typ)
         {
-					case AppGen.FieldType.ASTEXT : s="VarChar" ; break ;
-					case AppGen.FieldType.ASINT : s="Int"; break ;
-					case AppGen.FieldType.ASNUMERIC : s="Decimal"; break ;
-					case AppGen.FieldType.ASFLOAT : s="Float"; break ;
-					case AppGen.FieldType.ASCURRENCY : s="Money"; break ;
-					case AppGen.FieldType.ASXCURRENCY : s="Decimal"; break ;
-					case AppGen.FieldType.ASBOOLEAN : s="Bit"; break ;
-					case AppGen.FieldType.ASDATE : s="DateTime"; break ;
-					case AppGen.FieldType.ASDATETIME : s="DateTime"; break ;
-					case AppGen.FieldType.ASBLOB : s="Image"; break ;
-					case AppGen.FieldType.ASTIME : s="VarChar"; break ;
-					case AppGen.FieldType.ASAUTOID : s="Int"; break ;
-					case AppGen.FieldType.ASENUM : s="VarChar"; break ;
+					case AppGen.FieldType.String : s="VarChar" ; break ;
+					case AppGen.FieldType.Integer : s="Int"; break ;
+					case AppGen.FieldType.Decimal : s="Decimal"; break ;
+					case AppGen.FieldType.Float : s="Float"; break ;
+					case AppGen.FieldType.Currency : s="Money"; break ;
+					case AppGen.FieldType.Percentage : s="Decimal"; break ;
+					case AppGen.FieldType.Boolean : s="Bit"; break ;
+					case AppGen.FieldType.Date : s="DateTime"; break ;
+					case AppGen.FieldType.Time : s="DateTime"; break ;
+					case AppGen.FieldType.Binary : s="Image"; break ;
+					case AppGen.FieldType.Duration : s="VarChar"; break ;
+					case AppGen.FieldType.Lookup : s="Int"; break ;
+					case AppGen.FieldType.Enum : s="VarChar"; break ;
           default : throw new GeneratorException("Unhandled type '"+typ+"' (qs1)");
         }
 
@@ -79,22 +79,22 @@ namespace DALSATO.DBX
        string s ="" ;
         switch (t)
         {
-					case AppGen.FieldType.ASTEXT: s="System.Convert.ToString("+value+")";break ;
-					case AppGen.FieldType.ASINT: s="System.Convert.ToInt32("+value+")";break ;
-					case AppGen.FieldType.ASNUMERIC: s="System.Convert.ToDecimal("+value+")";break ;
-					case AppGen.FieldType.ASFLOAT: s="System.Convert.ToDouble("+value+")";break ;
-					case AppGen.FieldType.ASCURRENCY: s="System.Convert.ToDecimal("+value+")";break ;
-					case AppGen.FieldType.ASXCURRENCY: s="System.Convert.ToDecimal("+value+")";break ;
-					case AppGen.FieldType.ASBOOLEAN: s="System.Convert.ToBoolean("+value+")";break ;
-					case AppGen.FieldType.ASBLOB: s="(byte[])"+value ; break ;
-					case AppGen.FieldType.ASDATE : s="System.Convert.ToDateTime("+value+")"; break ;
-					case AppGen.FieldType.ASDATETIME: s="System.Convert.ToDateTime("+value+")";break ;
-					// Time values travel as strings. Parsing first rejects text that is not a
+					case AppGen.FieldType.String: s="System.Convert.ToString("+value+")";break ;
+					case AppGen.FieldType.Integer: s="System.Convert.ToInt32("+value+")";break ;
+					case AppGen.FieldType.Decimal: s="System.Convert.ToDecimal("+value+")";break ;
+					case AppGen.FieldType.Float: s="System.Convert.ToDouble("+value+")";break ;
+					case AppGen.FieldType.Currency: s="System.Convert.ToDecimal("+value+")";break ;
+					case AppGen.FieldType.Percentage: s="System.Convert.ToDecimal("+value+")";break ;
+					case AppGen.FieldType.Boolean: s="System.Convert.ToBoolean("+value+")";break ;
+					case AppGen.FieldType.Binary: s="(byte[])"+value ; break ;
+					case AppGen.FieldType.Date : s="System.Convert.ToDateTime("+value+")"; break ;
+					case AppGen.FieldType.Time: s="System.Convert.ToDateTime("+value+")";break ;
+					// Duration values travel as strings. Parsing first rejects text that is not a
 					// valid TimeSpan, and the result is then turned back into its standard string
 					// form.
-					case AppGen.FieldType.ASTIME: s="System.TimeSpan.Parse(Convert.ToString("+value+")).ToString()";break ;
-				  case AppGen.FieldType.ASAUTOID: s="System.Convert.ToInt32("+value+")";break ;
-				  case AppGen.FieldType.ASENUM: s="System.Convert.ToString("+value+")";break;
+					case AppGen.FieldType.Duration: s="System.TimeSpan.Parse(Convert.ToString("+value+")).ToString()";break ;
+				  case AppGen.FieldType.Lookup: s="System.Convert.ToInt32("+value+")";break ;
+				  case AppGen.FieldType.Enum: s="System.Convert.ToString("+value+")";break;
           default : throw new GeneratorException("Unhandled type '"+t+"' (qm2)");
         }
 
@@ -106,21 +106,21 @@ namespace DALSATO.DBX
        string s ="" ;
         switch (t)
         {
-					case AppGen.FieldType.ASTEXT: s="System.Convert.ToString("+value+")"; break ;
-					case AppGen.FieldType.ASINT: s="System.Convert.ToInt32("+value+")"; break ;
-					case AppGen.FieldType.ASNUMERIC: s="System.Convert.ToDecimal("+value+")"; break ;
-					case AppGen.FieldType.ASFLOAT: s="System.Convert.ToDouble("+value+")"; break ;
-					case AppGen.FieldType.ASCURRENCY: s="System.Convert.ToDecimal("+value+")"; break ;
-					case AppGen.FieldType.ASXCURRENCY: s="System.Convert.ToDecimal("+value+")"; break ;
-					case AppGen.FieldType.ASBOOLEAN: s="System.Convert.ToBoolean("+value+")"; break ;
-					case AppGen.FieldType.ASBLOB: s="(byte[])"+value ; break ;
-					case AppGen.FieldType.ASDATE : s="System.Convert.ToDateTime("+value+")"; break ;
-					case AppGen.FieldType.ASDATETIME : s="System.Convert.ToDateTime("+value+")"; break ;
+					case AppGen.FieldType.String: s="System.Convert.ToString("+value+")"; break ;
+					case AppGen.FieldType.Integer: s="System.Convert.ToInt32("+value+")"; break ;
+					case AppGen.FieldType.Decimal: s="System.Convert.ToDecimal("+value+")"; break ;
+					case AppGen.FieldType.Float: s="System.Convert.ToDouble("+value+")"; break ;
+					case AppGen.FieldType.Currency: s="System.Convert.ToDecimal("+value+")"; break ;
+					case AppGen.FieldType.Percentage: s="System.Convert.ToDecimal("+value+")"; break ;
+					case AppGen.FieldType.Boolean: s="System.Convert.ToBoolean("+value+")"; break ;
+					case AppGen.FieldType.Binary: s="(byte[])"+value ; break ;
+					case AppGen.FieldType.Date : s="System.Convert.ToDateTime("+value+")"; break ;
+					case AppGen.FieldType.Time : s="System.Convert.ToDateTime("+value+")"; break ;
 					// Reading back gives a TimeSpan; a stored string that TimeSpan.Parse cannot
 					// read throws at run time.
-					case AppGen.FieldType.ASTIME: s="System.TimeSpan.Parse(Convert.ToString("+value+"))"; break ;
-					case AppGen.FieldType.ASAUTOID: s="System.Convert.ToInt32("+value+")" ; break ;
-					case AppGen.FieldType.ASENUM:
+					case AppGen.FieldType.Duration: s="System.TimeSpan.Parse(Convert.ToString("+value+"))"; break ;
+					case AppGen.FieldType.Lookup: s="System.Convert.ToInt32("+value+")" ; break ;
+					case AppGen.FieldType.Enum:
                  // The enum is stored by member name. Unlike the other fragments, this one ends
                  // with " ;", so callers must place it where a full statement is allowed, not
                  // inside an expression.

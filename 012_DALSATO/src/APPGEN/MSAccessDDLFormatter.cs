@@ -1,6 +1,7 @@
 using System;
 using DALSATO.GEN;
 using DALSATO.APPGEN.STD;
+using DALSATO.DBX;
 
 namespace DALSATO.APPGEN {
     /// <summary>

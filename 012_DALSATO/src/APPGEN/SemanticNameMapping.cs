@@ -1,5 +1,6 @@
 using System;
 using scon = System.Console;
+using DALSATO.APPGEN.STD;
 
 namespace DALSATO.APPGEN
 {

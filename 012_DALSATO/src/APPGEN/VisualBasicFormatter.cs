@@ -10,7 +10,7 @@ namespace DALSATO.APPGEN
 		public static string GenerateName(string name)
 		{
 			// The "v" prefix keeps the result from starting with a digit or matching a keyword;
-			// "Order Total" gives "vorderTotal".
+			// "Order Total" gives "vordertotal".
 			string result="v";
 			bool lastWasWhitespace=true;
 			for(int z=0;z<name.Length;z++)

@@ -1,11 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using RenveLix;
 using System.Drawing.Design;
 using System.ComponentModel;
 
-using DALSATO.APPGEN.STD.AppGen;
+using DALSATO.APPGEN.STD;
 
 namespace DALSATO.DEVAPP
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using DALSATO.APPGEN.STD;
 
 namespace DALSATO.DEVAPP
 {

@@ -118,8 +118,8 @@ namespace DALSATO.UTIL
             try
             {
                 // An integer has a range only if precision minus scale is below 10, for example 10
-                // and 0 gives false. A null or non-numeric precision throws, and the catch returns
-                // false.
+                // and 0 gives false. A non-numeric precision throws, and the catch returns false;
+                // a null one counts as 0.
                 if ( // Integer
                     (IsInteger(type, precision, scale) && (System.Convert.ToInt32(precision) - System.Convert.ToInt32(scale)) < 10 ) 
                     // Decimal
@@ -241,7 +241,7 @@ namespace DALSATO.UTIL
             {
             }
             // "99999" is returned only when an exception was caught, for example when precision is
-            // null or not a number.
+            // not a number.
             return "99999";
         }
         
