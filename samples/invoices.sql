@@ -1,0 +1,28 @@
+-- Database read by generate/SchemaOleDb.agent, MS Access dialect. Run in the sample project folder:
+--   MONO_IOMAP=all mono ../DBT.exe /driver:System.Data.OleDb /script:invoices.sql
+-- OleDb.Jet.CreateDatabase invoices.mdb
+-- Connect: Provider=Microsoft.Jet.OLEDB.4.0;Data Source=invoices.mdb
+
+CREATE TABLE [CUSTOMER] (
+	[ID] COUNTER NOT NULL,
+	[NAME1] TEXT(40) NOT NULL,
+	[NOTES] MEMO,
+	[ACTIVE] YESNO DEFAULT Yes,
+	CONSTRAINT [PK_CUSTOMER] PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [INVOICE] (
+	[CUSTOMER_ID] INTEGER NOT NULL,
+	[NUMBER1] INTEGER NOT NULL,
+	[QUANTITY] SHORT,
+	[ISSUED] DATE,
+	[TOTAL] CURRENCY,
+	[RATE] DECIMAL(5,2),
+	CONSTRAINT [PK_INVOICE] PRIMARY KEY ([CUSTOMER_ID], [NUMBER1]),
+	CONSTRAINT [FK_INVOICE_CUSTOMER] FOREIGN KEY ([CUSTOMER_ID]) REFERENCES [CUSTOMER] ([ID])
+)
+GO
+
+CREATE VIEW [CUSTOMER_NAMES] AS SELECT [ID], [NAME1] FROM [CUSTOMER]
+GO

@@ -1,0 +1,57 @@
+<?xml version="1.0" encoding="utf-8"?>
+<DalsatoSchema>
+  <SOURCE>Schema=SQLServer;Data Source=localhost;Initial Catalog=Library;</SOURCE>
+  <Table>
+    <TABLE_NAME>AUTHOR</TABLE_NAME>
+    <Columns>
+      <IDENTITY>true</IDENTITY>
+      <PRIMARY_KEY>true</PRIMARY_KEY>
+      <COLUMN_NAME>ID</COLUMN_NAME>
+      <ORDINAL_POSITION>1</ORDINAL_POSITION>
+      <DATA_TYPE>int</DATA_TYPE>
+      <FRAMEWORK_TYPE>Int32</FRAMEWORK_TYPE>
+      <OLEDB_TYPE>Integer</OLEDB_TYPE>
+      <SQL_TYPE>Int</SQL_TYPE>
+    </Columns>
+    <Columns>
+      <COLUMN_NAME>NAME</COLUMN_NAME>
+      <ORDINAL_POSITION>2</ORDINAL_POSITION>
+      <DATA_TYPE>nvarchar</DATA_TYPE>
+      <CHARACTER_MAXIMUM_LENGTH>50</CHARACTER_MAXIMUM_LENGTH>
+      <FRAMEWORK_TYPE>String</FRAMEWORK_TYPE>
+      <OLEDB_TYPE>VarWChar</OLEDB_TYPE>
+      <SQL_TYPE>NVarChar</SQL_TYPE>
+    </Columns>
+  </Table>
+  <Table>
+    <TABLE_NAME>BOOK</TABLE_NAME>
+    <Columns>
+      <PRIMARY_KEY>true</PRIMARY_KEY>
+      <COLUMN_NAME>ID</COLUMN_NAME>
+      <ORDINAL_POSITION>1</ORDINAL_POSITION>
+      <DATA_TYPE>int</DATA_TYPE>
+      <FRAMEWORK_TYPE>Int32</FRAMEWORK_TYPE>
+      <OLEDB_TYPE>Integer</OLEDB_TYPE>
+      <SQL_TYPE>Int</SQL_TYPE>
+    </Columns>
+    <Columns>
+      <FOREIGN_KEY>AUTHOR</FOREIGN_KEY>
+      <COLUMN_NAME>AUTHOR_ID</COLUMN_NAME>
+      <ORDINAL_POSITION>2</ORDINAL_POSITION>
+      <DATA_TYPE>int</DATA_TYPE>
+      <FRAMEWORK_TYPE>Int32</FRAMEWORK_TYPE>
+      <OLEDB_TYPE>Integer</OLEDB_TYPE>
+      <SQL_TYPE>Int</SQL_TYPE>
+    </Columns>
+    <Columns>
+      <IS_CURRENCY>true</IS_CURRENCY>
+      <COLUMN_NAME>PRICE</COLUMN_NAME>
+      <ORDINAL_POSITION>3</ORDINAL_POSITION>
+      <IS_NULLABLE>true</IS_NULLABLE>
+      <DATA_TYPE>money</DATA_TYPE>
+      <FRAMEWORK_TYPE>Decimal</FRAMEWORK_TYPE>
+      <OLEDB_TYPE>Currency</OLEDB_TYPE>
+      <SQL_TYPE>Money</SQL_TYPE>
+    </Columns>
+  </Table>
+</DalsatoSchema>
