@@ -361,7 +361,7 @@ namespace DALSATO.GEN
       default:
         // The message shows the configured type, not the argument h, though Initialise passes the
         // same value.
-        throw new GeneratorException ("Unrecognised database type '" + myconfig.DatabaseType + "'");
+        throw new GeneratorException (String.Format ("Unrecognised database type '{0}'", myconfig.DatabaseType));
       }
     }
 
@@ -386,7 +386,7 @@ namespace DALSATO.GEN
 
       // Written before Initialise(xmlfile), which goes on from that file, so the order must stay.
       XmlHelper.WriteXmlFile (schema, xmlfile);
-      SetTemplateVariable ("SCHEMA_DATABASETYPE", "" + myconfig.DatabaseType);
+      SetTemplateVariable ("SCHEMA_DATABASETYPE", String.Format ("{0}", myconfig.DatabaseType));
       Initialise (xmlfile);
     }
     

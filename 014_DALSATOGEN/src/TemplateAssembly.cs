@@ -34,13 +34,10 @@ namespace DALSATO.GEN
 		}
 
 		/// <summary>
-		/// The path is lowercased before it is searched and stored as each definition's Filename.
 		/// Files that fail to load, or that have no definition, are silently skipped.
 		/// </summary>
 		private static ArrayList ListTemplatesDirectory( string DirectoryPath )
 		{
-			DirectoryPath = DirectoryPath.ToLower();
-			
 			string [] atcfiles = Directory.GetFiles( DirectoryPath, "*.atc" );
 
 			ArrayList al = new ArrayList();

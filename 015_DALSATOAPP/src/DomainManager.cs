@@ -159,7 +159,7 @@ namespace DALSATO.APP {
 			
                 // The manager assembly is loaded from the application's own directory, not from
                 // the generator path.
-                string filename = Path.Combine(Path.GetPathRoot(Application.ExecutablePath), Path.GetDirectoryName(Application.ExecutablePath)) + "\\" + assembly + ".dll";
+                string filename = Path.Combine(Path.GetPathRoot(Application.ExecutablePath), Path.GetDirectoryName(Application.ExecutablePath)) + Path.DirectorySeparatorChar + assembly + ".dll";
                 ObjectHandle wrapperHandle = info.remote.CreateInstanceFrom (filename, wrapper);
                 if (wrapperHandle == null) {
                     throw new Exception ("Could not load remote domain manager in '" + path + "'");
@@ -196,6 +196,8 @@ namespace DALSATO.APP {
             setup.ShadowCopyFiles = "true";
 
             domain = AppDomain.CreateDomain(sandbox, null, setup);
+            // The generator core is not in the sandbox's base folder: load it there from its own file.
+            domain.Load(typeof(Generator).Assembly.GetName());
 
             if (DalsatoConfig.DebugEnabled) {
                 Console.WriteLine("DEBUG: AppDomain load '{0}'", domain.BaseDirectory);
