@@ -112,11 +112,12 @@ namespace DALSATO.APP
         /// </summary>
         protected override void Dispose( bool disposing )
         {
-            // This runs before the base dispose so the converter's controls leave the panel while
-            // it still exists.
-            dbconvert_gen.RemoveForm(layout);
             if( disposing )
             {
+                // This runs before the base dispose so the converter's controls leave the panel
+                // while it still exists; never from the finalizer, which also runs for a form whose
+                // constructor stopped before the converter was made.
+                dbconvert_gen.RemoveForm(layout);
                 if (components != null) 
                 {
                     components.Dispose();

@@ -71,6 +71,7 @@ namespace DALSATO.APP
 				System.Windows.Forms.Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(af.ThreadExceptionHandler);
 				af.Splash = SplashScreenForm;
 				System.Windows.Forms.Application.Run(af);
+				pw.Close(true);
 			}catch(Exception ex) {
 				LogError(ex);
 				System.Windows.Forms.Application.Exit();

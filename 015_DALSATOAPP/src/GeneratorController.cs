@@ -344,8 +344,6 @@ namespace DALSATO.APP {
 
                 TemplateDefinitionUserVariable userx = userVariables[v];
 
-                bool neverSave = false;
-
                 // (1) set the default value for the variable
 
                 string value = "";
@@ -355,14 +353,16 @@ namespace DALSATO.APP {
                     value = (string) userx.Default;
                 }
 
-                // (2) password and multi-line variables are never saved
+                // (2) file variables are kept relative to the generator file
 
-                if (userx.Type == TemplateDefinitionUserVariable.VariableType.PASSWORD ||
-                    userx.Type == TemplateDefinitionUserVariable.VariableType.MULTI_LINE) {
-                    neverSave = true;
+                bool file = false;
+
+                if (userx.Type == TemplateDefinitionUserVariable.VariableType.INPUTFILE ||
+                    userx.Type == TemplateDefinitionUserVariable.VariableType.OUTPUTFILE) {
+                    file = true;
                 }
 
-                Config.AddUserVariable(userx.Name, value, neverSave);
+                Config.AddUserVariable(userx.Name, value, file);
             }
         }
 

@@ -13,10 +13,37 @@ namespace DALSATO.APP
 	/// <summary>
 	/// CodeMax ActiveX editor that loads and saves its look and behaviour through EditorSettings.
 	/// </summary>
-	public class SyntaxEditor:AxCodeMax.AxCodeMax
+	public class SyntaxEditor:AxCodeMax.AxCodeMax, IEditor
 	{
 		public SyntaxEditor():base()
 		{
+		}
+		public event EventHandler ModifiedChanged;
+		private bool lastModified=false;
+		/// <summary>Raises ModifiedChanged when Modified differs from what was last reported</summary>
+		private void CheckModified()
+		{
+			if(Modified==lastModified) return;
+			lastModified=Modified;
+			if(ModifiedChanged!=null) ModifiedChanged(this,EventArgs.Empty);
+		}
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			CheckModified();
+		}
+		public System.Resources.ResourceManager ResourceManager { set {} }
+		public Control Control { get { return this; } }
+		void IEditor.Focus() { Focus(); }
+		bool IEditor.Modified { get { return Modified; } set { Modified=value; CheckModified(); } }
+		void IEditor.OpenFile(string filename) { OpenTemplateSource(filename); CheckModified(); }
+		public void SaveFile(string filename) { SaveFile(filename,false); CheckModified(); }
+		public void NewFile()
+		{
+			Text="";
+			Modified=false;
+			Language="Dalsato Template";
+			CheckModified();
 		}
 		public static void Reset()
 		{

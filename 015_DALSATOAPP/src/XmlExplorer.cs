@@ -57,6 +57,7 @@ public class XmlExplorer : System.Windows.Forms.UserControl
         this.panel1 = new System.Windows.Forms.Panel();
         this.bRefresh = new System.Windows.Forms.Button();
         this.treeView1 = new System.Windows.Forms.TreeView();
+        this.imageList1 = new System.Windows.Forms.ImageList(this.components);
         this.panel1.SuspendLayout();
         this.SuspendLayout();
         // 
@@ -90,6 +91,10 @@ public class XmlExplorer : System.Windows.Forms.UserControl
         this.treeView1.DoubleClick += new System.EventHandler(this.treeView1_DoubleClick);
         this.treeView1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.treeView1_MouseDown);
         this.treeView1.Leave += new System.EventHandler(this.treeView1_Leave);
+        // 
+        // imageList1 (blank images for the icon indexes of ExploreDocument)
+        // 
+        for (int i = 0; i <= 10; i++) this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
         // 
         // XmlExplorer
         // 
