@@ -47,6 +47,7 @@ namespace DALSATO.APPGEN.STD
   {
     protected AppGen.FieldType _Type;
 
+    [Editor(typeof(DataTypeChooser), typeof(System.Drawing.Design.UITypeEditor))]
     [Browsable(true), Category("Field"), Description("Indicates the type of the field"), XmlAttribute]
     public virtual AppGen.FieldType Type 
     {
@@ -88,6 +89,14 @@ namespace DALSATO.APPGEN.STD
 
     public NumericAppField() { _Type = AppGen.FieldType.Decimal; }
 
+    [Editor(typeof(NumericTypeChooser), typeof(System.Drawing.Design.UITypeEditor))]
+    [Browsable(true), Category("Field"), Description("Indicates the type of the field"), XmlAttribute]
+    public override AppGen.FieldType Type 
+    {
+      get {return _Type;}
+      set {_Type = value;}
+    }
+
     [XmlAttribute, Category("Field"), Description("The number of digits")]
     public int Precision 
     {
@@ -109,6 +118,7 @@ namespace DALSATO.APPGEN.STD
   {
     private string _ClassName;
 
+    [Editor(typeof(ClassChooser), typeof(System.Drawing.Design.UITypeEditor))]
     [XmlAttribute, Category("Field"), Description("The class this field refers to")]
     public string ClassName 
     {
@@ -138,6 +148,7 @@ namespace DALSATO.APPGEN.STD
     private string _Value;
 
     [XmlText]
+    [Editor(typeof(TextEdtor), typeof(System.Drawing.Design.UITypeEditor))]
     public string Value 
     {
       get {return _Value;}

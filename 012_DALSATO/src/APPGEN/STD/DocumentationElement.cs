@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 namespace DALSATO.APPGEN.STD
 {
 	[Serializable()]
+  [System.ComponentModel.TypeConverter(typeof(DALSATO.DEVAPP.ObjectConverter))]
   public class DocumentationElement
   {
     private string _Value;
