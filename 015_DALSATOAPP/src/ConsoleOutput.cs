@@ -25,6 +25,12 @@ namespace DALSATO.APP
 
 		public void WriteLine(String s)
 		{
+			// The pipe reader calls from a timer thread; the text box is written on its own thread.
+			if (output.InvokeRequired)
+			{
+				output.BeginInvoke(new Action<string>(WriteLine), new object[] { s });
+				return;
+			}
 			String t = s + Environment.NewLine;
 			int tlen = t.Length;
 

@@ -14,6 +14,8 @@ public class SchemaTests : IDisposable
 	const string Uid = "c0602198-6b47-477e-9a12-235670548a98";
 	readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "schema" + Guid.NewGuid().ToString("N"))).FullName;
 	readonly string gen;
+	// The OLE DB and SQL Server generators, kept out of generate/ so Generate All runs without a database.
+	const string Db = "../databases/";
 	readonly string cwd = Directory.GetCurrentDirectory();
 
 	public SchemaTests()
@@ -52,7 +54,7 @@ public class SchemaTests : IDisposable
 
 	void MakeDatabase()
 	{
-		Directory.SetCurrentDirectory(dir);
+		Directory.SetCurrentDirectory(Path.Combine(dir, "databases"));
 		DatabaseScript.Main(new string[] { "/driver:System.Data.OleDb", "/script:invoices.sql" });
 	}
 
@@ -77,7 +79,7 @@ public class SchemaTests : IDisposable
 	public void OleDbHelperReadsDatabaseMadeByDbtWithMappedTypes()
 	{
 		MakeDatabase();
-		Assert.Equal("", Run("SchemaOleDb.agent"));
+		Assert.Equal("", Run(Db + "SchemaOleDb.agent"));
 
 		string o = Output("SchemaOleDb.txt");
 		Assert.Contains("--\nCUSTOMER\n  ID\n  NAME1\n  NOTES\n  ACTIVE\n  \nINVOICE\n  CUSTOMER_ID\n  NUMBER1\n  QUANTITY\n", o);
@@ -85,7 +87,7 @@ public class SchemaTests : IDisposable
 		Assert.Contains("generated using 'OleDb' schema", o);
 		Assert.Contains("--\nCUSTOMER\n  ID\n  \nINVOICE\n  CUSTOMER_ID\n  NUMBER1\n  \n--", o);
 
-		Schema s = Saved("SchemaOleDb.ads");
+		Schema s = Saved(Db + "SchemaOleDb.ads");
 		Assert.Equal(2, s.TABLES.Length);
 		Assert.Equal(
 			"ID Integer Int32 Int PK IDENTITY|NAME1 WChar String NChar|NOTES WChar String NChar LONG|ACTIVE Boolean Boolean Bit =true|" +
@@ -102,10 +104,10 @@ public class SchemaTests : IDisposable
 	[Fact]
 	public void SqlServerHelperReportsMissingNamesThenTheFailedConnection()
 	{
-		Assert.EndsWith("Must specify a database name (-database xxxxx)", Run("SchemaSqlServer.agent", c => c.SqlServerHelperConfig.DatabaseName = ""));
-		Assert.EndsWith("Must specify a server name (-server xxxxx)", Run("SchemaSqlServer.agent", c => c.SqlServerHelperConfig.ServerName = null));
+		Assert.EndsWith("Must specify a database name (-database xxxxx)", Run(Db + "SchemaSqlServer.agent", c => c.SqlServerHelperConfig.DatabaseName = ""));
+		Assert.EndsWith("Must specify a server name (-server xxxxx)", Run(Db + "SchemaSqlServer.agent", c => c.SqlServerHelperConfig.ServerName = null));
 
-		Assert.Contains("Snix_Connect", Run("SchemaSqlServer.agent"));
+		Assert.Contains("Snix_Connect", Run(Db + "SchemaSqlServer.agent"));
 		Assert.False(File.Exists(Path.Combine(dir, "output", "SchemaSqlServer.txt")));
 	}
 
@@ -115,7 +117,7 @@ public class SchemaTests : IDisposable
 	[InlineData(false, null, null, "Username missing or select windows authentication (-username xxxxx or -windows)")]
 	public void SqlServerHelperChecksAuthenticationSettings(bool windows, string user, string password, string error)
 	{
-		Assert.EndsWith(error, Run("SchemaSqlServer.agent", c =>
+		Assert.EndsWith(error, Run(Db + "SchemaSqlServer.agent", c =>
 		{
 			c.SqlServerHelperConfig.WindowsAuthentication = windows;
 			c.SqlServerHelperConfig.Username = user;
@@ -126,17 +128,17 @@ public class SchemaTests : IDisposable
 	[Fact]
 	public void OleDbHelperNeedsProviderAndSource()
 	{
-		Assert.EndsWith("Must specify a provider type (-provider xxxxx)", Run("SchemaOleDb.agent", c => c.OleDbHelperConfig.Provider = null));
-		Assert.EndsWith("Must specify a data source (-source xxxxx)", Run("SchemaOleDb.agent", c => c.OleDbHelperConfig.DataSource = null));
+		Assert.EndsWith("Must specify a provider type (-provider xxxxx)", Run(Db + "SchemaOleDb.agent", c => c.OleDbHelperConfig.Provider = null));
+		Assert.EndsWith("Must specify a data source (-source xxxxx)", Run(Db + "SchemaOleDb.agent", c => c.OleDbHelperConfig.DataSource = null));
 	}
 
 	[Fact]
 	public void IdentityHeuristicMarksOnlyASingleIntegerKey()
 	{
 		MakeDatabase();
-		Assert.Equal("", Run("SchemaOleDb.agent", c => c.OleDbHelperConfig.IdentityHeuristic = true));
+		Assert.Equal("", Run(Db + "SchemaOleDb.agent", c => c.OleDbHelperConfig.IdentityHeuristic = true));
 
-		Schema s = Saved("SchemaOleDb.ads");
+		Schema s = Saved(Db + "SchemaOleDb.ads");
 		Assert.True(s.TABLES[0].IDENTITY_COLUMN.READ_ONLY);
 		Assert.Null(s.TABLES[1].IDENTITY_COLUMN);
 		Assert.DoesNotContain(s.TABLES[1].COLUMNS, c => c.READ_ONLY);

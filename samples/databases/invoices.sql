@@ -1,5 +1,5 @@
--- Database read by generate/SchemaOleDb.agent, MS Access dialect. Run in the sample project folder:
---   MONO_IOMAP=all mono ../DBT.exe /driver:System.Data.OleDb /script:invoices.sql
+-- Database read by databases/SchemaOleDb.agent, MS Access dialect. Run in the databases folder:
+--   MONO_IOMAP=all mono ../../DBT.exe /driver:System.Data.OleDb /script:invoices.sql
 -- OleDb.Jet.CreateDatabase invoices.mdb
 -- Connect: Provider=Microsoft.Jet.OLEDB.4.0;Data Source=invoices.mdb
 
