@@ -12,9 +12,16 @@ namespace DALSATO.GEN {
 
 		private const string EndTag = "</" + TemplateDefinition.TemplateDefinitionName + ">";
 
+		/// <summary>
+		/// Throws when the file has no header, so a caller scanning a folder skips it.
+		/// </summary>
 		public static TemplateDefinition ReadTemplateDefinition (string filename) {
 			int lines;
-			return ReadTemplateDefinition (filename, out lines);
+			TemplateDefinition t = ReadTemplateDefinition (filename, out lines);
+			if (t == null) {
+				throw new GeneratorException ("'" + filename + "' has no template definition");
+			}
+			return t;
 		}
 
 		/// <summary>

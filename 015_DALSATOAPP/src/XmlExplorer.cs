@@ -74,7 +74,7 @@ public class XmlExplorer : System.Windows.Forms.UserControl
         // 
         this.bRefresh.Location = new System.Drawing.Point(8, 6);
         this.bRefresh.Name = "bRefresh";
-        this.bRefresh.Size = new System.Drawing.Size(60, 20);
+        this.bRefresh.Size = new System.Drawing.Size(60, 23);
         this.bRefresh.TabIndex = 1;
         this.bRefresh.Text = "Refresh";
         this.bRefresh.Click += new System.EventHandler(this.bRefresh_Click);

@@ -53,6 +53,7 @@ public class GeneratorCoreTests
         File.WriteAllText(file, "no header\n");
         Assert.Null(TemplateFile.ReadTemplateDefinition(file, out lines));
         Assert.Equal(0, lines);
+        Assert.Throws<GeneratorException>(() => TemplateFile.ReadTemplateDefinition(file));
         File.Delete(file);
     }
 
