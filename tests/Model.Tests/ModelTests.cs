@@ -92,16 +92,16 @@ public class ModelTests
             new[] { "Text(32)", "Memo", "Text(32)", "Currency", "Integer", "Double", "Numeric( 8,2)", "Numeric(12,4)", "YesNo", "Date", "Date", "Text(30)", "Integer", "LongBinary" },
             new[] { "VARCHAR(32)", "TEXT", "VARCHAR(64)", "VARCHAR(18)", "INT", "DOUBLE", "VARCHAR( 10)", "VARCHAR(15)", "BIT", "DATETIME", "DATETIME", "VARCHAR(30)", "INT", "BLOB" } };
         string[][] names = {
-            new[] { "PRODUCT", "NAME", "DATE01", "DELIVERYTIME", "CATALOGNUMBER" },
-            new[] { "PRODUCT", "NAME1", "DATE1", "DELIVERYTIME", "CATALOG_NUMBER" },
-            new[] { "PRODUCT", "NAME", "DATE", "DELIVERYTIME", "CATALOGNUMBER" } };
+            new[] { "PRODUCT", "NAME", "DATE01", "DELIVERYTIME", "CATALOGNUMBER", "GROUP" },
+            new[] { "PRODUCT", "NAME1", "DATE1", "DELIVERYTIME", "CATALOG_NUMBER", "GROUP1" },
+            new[] { "PRODUCT", "NAME", "DATE", "DELIVERYTIME", "CATALOGNUMBER", "GROUP01" } };
         for (int d = 0; d < dbs.Length; d++)
         {
             dbs[d].Open(a);
             Assert.Equal(types[d], Array.ConvertAll(fields, f => dbs[d].Type(f)));
             string table = dbs[d].GenerateName("Product", null);
             Assert.Equal(names[d], new[] { table, dbs[d].GenerateName("Name", table), dbs[d].GenerateName("Date", table),
-                dbs[d].GenerateName("Delivery Time", table), dbs[d].GenerateName("CatalogNumber", table) });
+                dbs[d].GenerateName("Delivery Time", table), dbs[d].GenerateName("CatalogNumber", table), dbs[d].GenerateName("Group", table) });
             dbs[d].Close();
         }
         Assert.Equal("System.DateTime.MinValue", dbs[1].NullValue(Field(a, "Product", "Delivery Time")));

@@ -73,7 +73,7 @@ namespace DALSATO.APPGEN
 					 "nullif", "numeric", "octet_length", "outer", "output",
 					 "overlaps", "pad", "partial", "position", "preserve", 
 					 "prior", "real", "relative", "restrict", "right",
-					 "scroll", "second", "section", "session_user ", "size ",
+					 "scroll", "second", "section", "session_user", "size",
 					 "smallint", "space", "sql", "sqlcode", "sqlerror",
 					 "sqlstate", "substring", "system_user", "then" , "time",
 					 "timestamp", "timezone_hour", "timezone_minute", "trailing", "translate",
