@@ -197,6 +197,12 @@ public class GeneratorsTests : BuildCallback
         o = Run(pipe => Build.GenerateChanged(this, null, project, new string[0], pipe));
         Assert.Equal(0, Count(o, "Generate .. template"));
         File.SetLastWriteTime(Path.Combine(dir, "generate/CSVInput.agent"), DateTime.Now.AddSeconds(5));
+        // The sample's uncompiled hello.ats stops the rebuild at the compiler licence, before generating.
+        o = Run(pipe => Build.RebuildChanged(this, null, project, new string[0], pipe));
+        Assert.False(success);
+        Assert.Contains("No valid compiler licence", o + error);
+        Assert.Equal(0, Count(o, "Generate .. template"));
+        File.Delete(Path.Combine(dir, "templates/hello.ats"));
         o = Run(pipe => Build.RebuildChanged(this, null, project, new string[0], pipe));
         Assert.True(success, error);
         Assert.Equal(1, Count(o, "Generate .. template"));
