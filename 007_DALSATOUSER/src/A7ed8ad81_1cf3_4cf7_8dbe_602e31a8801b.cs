@@ -693,7 +693,7 @@ namespace DALSATO.USER
 							{
 								// line 224: 
 								_igen.LineNumber=224;
-								_igen.GenWrite("  \t\t\tSystem.out.println(\""+param.Value("Name")+" = '\" + "+param.Value("Name")+" + \"' \" + (System.IO.File.Exists("+param.Value("Name")+") ? \"EXISTS\" : \"DOES NOT EXIST\" )) ;");
+								_igen.GenWrite("  \t\t\tSystem.out.println(\""+param.Value("Name")+" = '\" + "+param.Value("Name")+" + \"' \" + ("+param.Value("Name")+" != null && new java.io.File("+param.Value("Name")+").exists() ? \"EXISTS\" : \"DOES NOT EXIST\" )) ;");
 								_igen.GenWriteLine("");
 								// line 225: 
 								_igen.LineNumber=225; 
