@@ -41,8 +41,10 @@ namespace DALSATO.EDITOR
 			int cb, 
 			IntPtr pcbRead)
 		{
-			// cb bytes are read into pv starting at index 0.
-			stream.Read(pv, 0, cb);
+			// Up to cb bytes are read into pv starting at index 0.
+			int read = stream.Read(pv, 0, cb);
+			if (pcbRead != IntPtr.Zero)
+				System.Runtime.InteropServices.Marshal.WriteInt32(pcbRead, read);
 		}
 
 		public void Revert()
@@ -56,7 +58,9 @@ namespace DALSATO.EDITOR
 		{
 			// The COM seek origins 0, 1 and 2 match SeekOrigin Begin, Current and End, so a plain
 			// cast maps them.
-			stream.Seek(dlibMove, (System.IO.SeekOrigin)dwOrigin);
+			long newPosition = stream.Seek(dlibMove, (System.IO.SeekOrigin)dwOrigin);
+			if (plibNewPosition != IntPtr.Zero)
+				System.Runtime.InteropServices.Marshal.WriteInt64(plibNewPosition, newPosition);
 		}
 
 		public void SetSize(long libNewSize)
@@ -80,6 +84,8 @@ namespace DALSATO.EDITOR
 			System.IntPtr pcbWritten)
 		{
 			stream.Write(pv, 0, cb);
+			if (pcbWritten != IntPtr.Zero)
+				System.Runtime.InteropServices.Marshal.WriteInt32(pcbWritten, cb);
 		}
 	}
 }
