@@ -182,8 +182,8 @@ namespace DALSATO.GEN {
 		public string ConfigBasePath {
 			get {
 				if (_ConfigBasePath == null) {
-					// Computed once and cached, so it follows the first filename seen; a basepath
-					// given to ReadConfig takes its place.
+					// Computed and cached until the configuration is written under another
+					// filename; a basepath given to ReadConfig takes its place.
 					_ConfigBasePath = Path.Combine 
 						(
 							Path.GetPathRoot (_ConfigFilename), 
@@ -273,7 +273,11 @@ namespace DALSATO.GEN {
 		/// some values would be left converted.
 		/// </summary>
 		private void WriteConfigRegardless (string filename) {
-			_ConfigFilename = Path.GetFullPath (filename);
+			string full_filename = Path.GetFullPath (filename);
+			if (full_filename != _ConfigFilename) {
+				_ConfigBasePath = null;
+			}
+			_ConfigFilename = full_filename;
 			AssemblyPath = ConvertAbsolutePathToRelativePath (AssemblyPath);
 			OutputFilename = ConvertAbsolutePathToRelativePath (OutputFilename);
 
