@@ -109,10 +109,10 @@ namespace DALSATO.GEN {
 								t.TABLE_PROPIDSpecified = true;
 								t.TABLE_PROPID = Convert.ToInt64(tabrow["TABLE_PROPID"]);
 							}
-							// These conversions are not null-guarded, so a provider that returns
-							// DBNull for the dates raises an exception here.
-							t.DATE_CREATED = Convert.ToDateTime(tabrow["DATE_CREATED"]);
-							t.DATE_MODIFIED = Convert.ToDateTime(tabrow["DATE_MODIFIED"]);
+							// A provider that returns DBNull for the dates leaves them at
+							// DateTime.MinValue.
+							t.DATE_CREATED = Convert.ToDateTime(tabrow.IsNull("DATE_CREATED") ? null : tabrow["DATE_CREATED"]);
+							t.DATE_MODIFIED = Convert.ToDateTime(tabrow.IsNull("DATE_MODIFIED") ? null : tabrow["DATE_MODIFIED"]);
 						}
 					}
 				}
