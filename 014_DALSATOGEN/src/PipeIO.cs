@@ -75,8 +75,11 @@ namespace DALSATO.GEN {
 		~PipeWriter() {
 			if (!closed) {
 				closed = true;
-				WriteLine("&EOF&");
-				Close();
+				try {
+					WriteLine("&EOF&");
+					Close();
+				} catch (ObjectDisposedException) {
+				}
 			}
 		}
 	}
@@ -181,6 +184,7 @@ namespace DALSATO.GEN {
 		private static void FlushText(object state) {
 			// The static counter lets only one callback run the body at a time. Overlapping ticks
 			// skip the body but still decrement.
+			try {
 			if (Interlocked.Increment(ref Count) == 1) {
 				PipeReader P = (PipeReader) state;
 				int nullcount = 0;
@@ -196,6 +200,7 @@ namespace DALSATO.GEN {
 					}
 				}
 				if (nullcount > 0) {
+					lock(token) {
 					StreamReader[] tmp_pipe = P.pipe;
 					string[] tmp_pipename = P.pipename;
 					P.pipe = new StreamReader[tmp_pipe.Length - nullcount];
@@ -214,9 +219,12 @@ namespace DALSATO.GEN {
 						P.pipename[k] = tmp_pipename[p];
 						++p;
 					}
+					}
 				}
 			}
-			Interlocked.Decrement(ref Count);
+			} finally {
+				Interlocked.Decrement(ref Count);
+			}
 		}
 	}
 }
