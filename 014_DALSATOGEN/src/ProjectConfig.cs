@@ -459,12 +459,20 @@ namespace DALSATO.GEN
 	string[] newpf = new string [ProjectFiles.Length - 1];
 	// Every entry equal to the relative name is dropped; the i bound stops the loop overrunning if
 	// duplicates were present.
+	int kept = 0;
 	for (int i=0, j=0; j<ProjectFiles.Length && i<newpf.Length; j++)
 	{
 	  if (ProjectFiles[j] != filenameRelative)
 	  {
 	    newpf [i++] = ProjectFiles[j];
+	    kept = i;
 	  }
+	}
+	if (kept < newpf.Length)
+	{
+	  string[] trimmed = new string [kept];
+	  Array.Copy (newpf, trimmed, kept);
+	  newpf = trimmed;
 	}
 	ProjectFiles = newpf;
 	// Saved only when something was removed; false is returned without writing otherwise.
