@@ -78,10 +78,10 @@ namespace DALSATO.GEN
 			SqlConnection conn = new SqlConnection( csb.ConnectionString );
 
 			Console.WriteLine("SQL Server reading schema");
-			// The join is on TABLE_NAME only, so two schemas holding a table of the same name have
-			// their columns merged under one entry. The ORDER BY groups each table's rows together
+			// The join is on TABLE_SCHEMA and TABLE_NAME, so two schemas holding a table of the same
+			// name give two entries. The ORDER BY groups each table's rows together
 			// in column order, and the loop below depends on that.
-			SqlDataAdapter da = new SqlDataAdapter("SELECT * FROM INFORMATION_SCHEMA.TABLES a, INFORMATION_SCHEMA.COLUMNS b WHERE TABLE_TYPE = 'BASE TABLE' AND a.TABLE_NAME = b.TABLE_NAME ORDER BY a.TABLE_TYPE, a.TABLE_NAME, b.ORDINAL_POSITION", conn );
+			SqlDataAdapter da = new SqlDataAdapter("SELECT * FROM INFORMATION_SCHEMA.TABLES a, INFORMATION_SCHEMA.COLUMNS b WHERE TABLE_TYPE = 'BASE TABLE' AND a.TABLE_SCHEMA = b.TABLE_SCHEMA AND a.TABLE_NAME = b.TABLE_NAME ORDER BY a.TABLE_TYPE, a.TABLE_NAME, a.TABLE_SCHEMA, b.ORDINAL_POSITION", conn );
 			DataTable dt = new DataTable();
 			da.Fill(dt);
 
@@ -98,9 +98,9 @@ namespace DALSATO.GEN
 
 			foreach( DataRow r in dt.Rows )
 			{
-				// A change of TABLE_NAME marks a table boundary. The table just finished is added
+				// A change of TABLE_NAME or TABLE_SCHEMA marks a table boundary. The table just finished is added
 				// first, and only then is the next one started.
-				if( r["TABLE_NAME"].ToString() != CurrentTable )
+				if( r["TABLE_NAME"].ToString() != CurrentTable || r["TABLE_SCHEMA"].ToString() != NewTable.TABLE_SCHEMA )
 				{
 					if( isothertable )
 					{
@@ -259,29 +259,29 @@ namespace DALSATO.GEN
 
 			// Now find keys
 			Console.WriteLine("SQL Server reading primary keys");
-			SqlDataAdapter da2 = new SqlDataAdapter("SELECT ccu.TABLE_NAME, ccu.COLUMN_NAME "+
+			SqlDataAdapter da2 = new SqlDataAdapter("SELECT ccu.TABLE_SCHEMA, ccu.TABLE_NAME, ccu.COLUMN_NAME "+
 				"FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE AS ccu "+
 				"JOIN INFORMATION_SCHEMA.TABLE_CONSTRAINTS AS tc "+
 				"ON (ccu.TABLE_SCHEMA=tc.TABLE_SCHEMA AND ccu.TABLE_NAME=tc.TABLE_NAME AND ccu.CONSTRAINT_NAME = tc.CONSTRAINT_NAME) "+
-				"WHERE ccu.TABLE_SCHEMA='dbo' AND tc.CONSTRAINT_TYPE='PRIMARY KEY' " , conn );
+				"WHERE tc.CONSTRAINT_TYPE='PRIMARY KEY' " , conn );
 			DataTable dt2 = new DataTable();
 			da2.Fill(dt2);
 			Hashtable hashprimarykeys = new Hashtable();
 			foreach( DataRow r in dt2.Rows )
 			{
-				// Keys have the form "Table@Column"; for example Orders with column Id becomes
-				// "Orders@Id". Only the presence of a key is tested, never its value.
-				hashprimarykeys[ r["TABLE_NAME"] + "@" + r["COLUMN_NAME"] ] = "true";
+				// Keys have the form "Schema@Table@Column"; for example dbo.Orders with column Id becomes
+				// "dbo@Orders@Id". Only the presence of a key is tested, never its value.
+				hashprimarykeys[ r["TABLE_SCHEMA"] + "@" + r["TABLE_NAME"] + "@" + r["COLUMN_NAME"] ] = "true";
 			}
 
 			// Now find foreign keys
 			Console.WriteLine("SQL Server reading foreign keys");
-			SqlDataAdapter da3 = new SqlDataAdapter("SELECT CCU.CONSTRAINT_NAME, CCU.TABLE_NAME, CCU.COLUMN_NAME, " +
+			SqlDataAdapter da3 = new SqlDataAdapter("SELECT CCU.CONSTRAINT_NAME, CCU.TABLE_SCHEMA, CCU.TABLE_NAME, CCU.COLUMN_NAME, " +
 				"CCX.UNIQUE_CONSTRAINT_NAME AS PRIMARY_KEY_TARGET, "+
 				"CCZ.TABLE_NAME AS PRIMARY_KEY_TABLE_NAME, CCZ.COLUMN_NAME AS PRIMARY_KEY_COLUMN_NAME "+
 				"FROM INFORMATION_SCHEMA.TABLE_CONSTRAINTS TC " +
 				" INNER JOIN INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE CCU ON " +
-				" TC.TABLE_NAME = CCU.TABLE_NAME AND TC.CONSTRAINT_NAME = CCU.CONSTRAINT_NAME " +
+				" TC.TABLE_SCHEMA = CCU.TABLE_SCHEMA AND TC.TABLE_NAME = CCU.TABLE_NAME AND TC.CONSTRAINT_NAME = CCU.CONSTRAINT_NAME " +
 				" INNER JOIN INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS CCX ON " +
 				" CCX.CONSTRAINT_NAME = TC.CONSTRAINT_NAME "+
 				" INNER JOIN INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE CCZ ON " +
@@ -294,19 +294,19 @@ namespace DALSATO.GEN
 			{
 				// A column that belongs to more than one foreign key keeps only the target table
 				// of the last row read.
-				hashforeignkeys[ r["TABLE_NAME"] + "@" + r["COLUMN_NAME"] ] = r["PRIMARY_KEY_TABLE_NAME"];
+				hashforeignkeys[ r["TABLE_SCHEMA"] + "@" + r["TABLE_NAME"] + "@" + r["COLUMN_NAME"] ] = r["PRIMARY_KEY_TABLE_NAME"];
 			}
 
 
 			Console.WriteLine("SQL Server reading identity columns");
-			SqlDataAdapter da4 = new SqlDataAdapter("SELECT TABLE_NAME, COLUMN_NAME FROM INFORMATION_SCHEMA.COLUMNS " +
-				"WHERE TABLE_SCHEMA = 'DBO' AND COLUMNPROPERTY(OBJECT_ID(TABLE_NAME), COLUMN_NAME, 'ISIDENTITY') = 1" , conn );
+			SqlDataAdapter da4 = new SqlDataAdapter("SELECT TABLE_SCHEMA, TABLE_NAME, COLUMN_NAME FROM INFORMATION_SCHEMA.COLUMNS " +
+				"WHERE COLUMNPROPERTY(OBJECT_ID(QUOTENAME(TABLE_SCHEMA) + '.' + QUOTENAME(TABLE_NAME)), COLUMN_NAME, 'ISIDENTITY') = 1" , conn );
 			DataTable dt4 = new DataTable();
 			da4.Fill(dt4);
 			Hashtable hashidentity = new Hashtable();
 			foreach( DataRow r in dt4.Rows )
 			{
-				hashidentity[r["TABLE_NAME"]+"@"+r["COLUMN_NAME"]] = "true";
+				hashidentity[r["TABLE_SCHEMA"]+"@"+r["TABLE_NAME"]+"@"+r["COLUMN_NAME"]] = "true";
 			}
 
 			// Now go through schema and add keys
@@ -314,14 +314,14 @@ namespace DALSATO.GEN
 			{
 				foreach( SchemaColumn c in t.COLUMNS )
 				{
-					if( hashprimarykeys.ContainsKey( t.TABLE_NAME + "@" + c.COLUMN_NAME ))
+					if( hashprimarykeys.ContainsKey( t.TABLE_SCHEMA + "@" + t.TABLE_NAME + "@" + c.COLUMN_NAME ))
 						c.PRIMARY_KEY = true;
 					else
 						c.PRIMARY_KEY = false;
 
 					// Identity columns are also marked READ_ONLY. Columns without identity leave
 					// READ_ONLY untouched.
-					if( hashidentity.ContainsKey( t.TABLE_NAME + "@" + c.COLUMN_NAME ))
+					if( hashidentity.ContainsKey( t.TABLE_SCHEMA + "@" + t.TABLE_NAME + "@" + c.COLUMN_NAME ))
 					{
 						c.IDENTITY = true;
 						c.READ_ONLY = true;
@@ -331,8 +331,8 @@ namespace DALSATO.GEN
 
 					// FOREIGN_KEY is assigned only on a match, so it holds the name of the
 					// referenced table and is otherwise left as it was.
-					if( hashforeignkeys.ContainsKey( t.TABLE_NAME + "@" + c.COLUMN_NAME ))
-						c.FOREIGN_KEY = (string)hashforeignkeys[t.TABLE_NAME + "@" + c.COLUMN_NAME];
+					if( hashforeignkeys.ContainsKey( t.TABLE_SCHEMA + "@" + t.TABLE_NAME + "@" + c.COLUMN_NAME ))
+						c.FOREIGN_KEY = (string)hashforeignkeys[t.TABLE_SCHEMA + "@" + t.TABLE_NAME + "@" + c.COLUMN_NAME];
 				}
 			}
 
@@ -346,10 +346,12 @@ namespace DALSATO.GEN
 		}
 
 		/// <summary>
-		/// Throws when s does not name a SqlDbType member.
+		/// Throws when s does not name a SqlDbType member; numeric and sql_variant map to Decimal and Variant.
 		/// </summary>
 		public static SqlDbType MapSqlType(string s)
 		{
+			if( s.ToLower() == "numeric" ) s = "decimal";
+			else if( s.ToLower() == "sql_variant" ) s = "variant";
 			return (SqlDbType) Enum.Parse( typeof(SqlDbType), s, true );
 		}
 
@@ -367,12 +369,13 @@ namespace DALSATO.GEN
 				case "binary":
 					return "Byte[]";
 				case "bit":
-					return "UInt8";
+					return "Boolean";
 				case "char":
 					return "String";
 				case "datetime":
 					return "DateTime";
 				case "decimal":
+				case "numeric":
 					return "Decimal";
 				case "float":
 					return "Double";
@@ -409,6 +412,7 @@ namespace DALSATO.GEN
 				case "varchar":
 					return "String";
 				case "variant":
+				case "sql_variant":
 					return "Object";
 			}
 			throw new BugcheckException("Unrecognised type: " + s);
@@ -433,6 +437,7 @@ namespace DALSATO.GEN
 				case "datetime":
 					return "Date";
 				case "decimal":
+				case "numeric":
 					return "Numeric";
 				case "float":
 					return "Double";
@@ -463,12 +468,13 @@ namespace DALSATO.GEN
 				case "tinyint":
 					return "UnsignedTinyInt";
 				case "uniqueidentifier":
-					return "VarBinary";
+					return "Guid";
 				case "varbinary":
 					return "VarBinary";
 				case "varchar":
 					return "VarChar";
 				case "variant":
+				case "sql_variant":
 					return "Variant";
 			}
 			throw new BugcheckException("Unrecognised type: " + s);
