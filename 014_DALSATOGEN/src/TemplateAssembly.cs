@@ -66,8 +66,8 @@ namespace DALSATO.GEN
 			try
 			{
 				// Several directories are separated by the platform path separator, for example
-				// "a;b" on Windows. Any exception, such as a missing directory, discards every
-				// result and returns an empty array.
+				// "a;b" on Windows. A directory that cannot be read, such as a missing one, is
+				// skipped; with a single directory this returns an empty array.
 				string [] DirectoryPaths = DirectoryList.Split(Path.PathSeparator);
 
 				ArrayList al;
@@ -79,7 +79,16 @@ namespace DALSATO.GEN
 				{
 					al = new ArrayList();
 					foreach( string DirectoryPath in DirectoryPaths )
-						al.AddRange( ListTemplatesDirectory( DirectoryPath ));
+					{
+						try
+						{
+							al.AddRange( ListTemplatesDirectory( DirectoryPath ));
+						}
+						catch
+						{
+							// skip
+						}
+					}
 				}
 
 				ret = new TemplateDefinition[al.Count];
