@@ -279,9 +279,13 @@ namespace DALSATO.APP
 			x.callback = bc;
 			x.callback_context = ctx;  // provide information for callback to correctly resume execution
 
-			xt = x;
+			bool started = x.StartTask();
+			if (started)
+			{
+				xt = x;
+			}
 
-			return x.StartTask();
+			return started;
 		}
 
 		public static bool CompileAll(BuildCallback bc, object ctx, ProjectConfig p, String[] a)
@@ -294,9 +298,13 @@ namespace DALSATO.APP
 			x.callback = bc;
 			x.callback_context = ctx;  // provide information for callback to correctly resume execution
 
-			xt = x;
+			bool started = x.StartTask();
+			if (started)
+			{
+				xt = x;
+			}
 
-			return x.StartTask();
+			return started;
 		}
 
 		public static bool CompileChanged(BuildCallback bc, object ctx, ProjectConfig p, String[] a)
@@ -309,9 +317,13 @@ namespace DALSATO.APP
 			x.callback = bc;
 			x.callback_context= ctx;
 
-			xt = x;
+			bool started = x.StartTask();
+			if (started)
+			{
+				xt = x;
+			}
 
-			return x.StartTask();
+			return started;
 		}
 
 		/// <summary>
@@ -331,9 +343,13 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			xt = z;
+			bool started = z.StartTask();
+			if (started)
+			{
+				xt = z;
+			}
 
-			return z.StartTask();
+			return started;
 		}
 
 		public static bool GenerateFile(BuildCallback bc, object ctx,
@@ -349,9 +365,13 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			xt = z;
+			bool started = z.StartTask();
+			if (started)
+			{
+				xt = z;
+			}
 
-			return z.StartTask();
+			return started;
 		}
 
 		public static bool GenerateAll(BuildCallback bc, object ctx, ProjectConfig p, String[] a, String x)
@@ -365,9 +385,13 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			xt = z;
+			bool started = z.StartTask();
+			if (started)
+			{
+				xt = z;
+			}
 
-			return z.StartTask();
+			return started;
 		}
 
 		public static bool GenerateChanged(BuildCallback bc, object ctx, ProjectConfig p, String[] a, String x)
@@ -381,9 +405,13 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			xt = z;
+			bool started = z.StartTask();
+			if (started)
+			{
+				xt = z;
+			}
 
-			return z.StartTask();
+			return started;
 		}
 
 		public static bool RebuildAll(BuildCallback bc, object ctx, ProjectConfig project, String[] cmdargs, String pipename)
@@ -397,9 +425,13 @@ namespace DALSATO.APP
 			r.callback = bc;
 			r.callback_context = ctx;
 
-			xt = r;
+			bool started = r.StartTask();
+			if (started)
+			{
+				xt = r;
+			}
 
-			return r.StartTask();
+			return started;
 		}
 
 		public static bool RebuildChanged(BuildCallback bc, object ctx, ProjectConfig project, String[] cmdargs, String pipename)
@@ -413,9 +445,13 @@ namespace DALSATO.APP
 			r.callback = bc;
 			r.callback_context = ctx;
 
-			xt = r;
+			bool started = r.StartTask();
+			if (started)
+			{
+				xt = r;
+			}
 
-			return r.StartTask();
+			return started;
 		}
 
 		internal static bool DoCompileChanged(ProjectConfig project, String[] cmdargs)
