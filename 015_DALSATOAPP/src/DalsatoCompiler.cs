@@ -114,6 +114,9 @@ public class DalsatoCompiler {
         CurrentDepth = 0;
         ClipList = new Hashtable();
         ClipName = new Hashtable();
+        LoadReferences = new Hashtable();
+        SelectDepth = 0;
+        _sw = null;
 
 
         // Do the grunt work
@@ -397,6 +400,7 @@ public class DalsatoCompiler {
         finally {
             if (sr != null) sr.Close();
             if (sw != null) sw.Close();
+            if (_sw != null) { _sw.Close(); _sw = null; }
         }
         return result;
     }
@@ -785,9 +789,8 @@ public class DalsatoCompiler {
             if ((i + SubBegin.Length) <= tag.Length && tag.Substring(i, SubBegin.Length) == SubBegin) {
                 int k;
                 string tmp = ProcessSubstitute(tag, i, out k);
-                // Appends ".ToString()" unless the text already ends with it; for "a.ToString()"
-                // LastIndexOf returns Length minus 11, so nothing is added.
-                if (tmp.LastIndexOf(StringFormat) != tmp.Length - StringFormat.Length) {
+                // Appends ".ToString()" unless the text already ends with it.
+                if (!tmp.EndsWith(StringFormat)) {
                     tmp += StringFormat;
                 }
                 res += tmp;
@@ -811,7 +814,7 @@ public class DalsatoCompiler {
                 res = "\"" + SymbolReplace(res) + "\"";
             }
             else {
-                if (res.LastIndexOf(StringFormat) != res.Length - StringFormat.Length
+                if (!res.EndsWith(StringFormat)
                     && res[res.Length - 1] != '"'
                     ) {
                     res += StringFormat;
@@ -901,7 +904,7 @@ public class DalsatoCompiler {
                 }
                 int k;
                 string tmp = ProcessSubstitute(s, i, out k);
-                if (tmp.LastIndexOf(StringFormat) != tmp.Length - StringFormat.Length) {
+                if (!tmp.EndsWith(StringFormat)) {
                     tmp += StringFormat;
                 }
                 ss += tmp;
