@@ -26,6 +26,7 @@ public class ToolInvokeForm : System.Windows.Forms.Form
     private GeneratorController tool_gen;
  
 	public  string OutputChannel;
+    private bool eofSent = false;
     private System.ComponentModel.Container components = null;
 
     // construction
@@ -137,20 +138,40 @@ public class ToolInvokeForm : System.Windows.Forms.Form
 		Cursor.Current = Cursors.WaitCursor;
 
         // Copies the edited option values back into the config before Generate reads it.
-        tool_gen.SetConfigFields();
-        tool_gen.Generate(OutputChannel, true);
+        try
+        {
+            tool_gen.SetConfigFields();
+            tool_gen.Generate(OutputChannel, true);
+        }
+        finally
+        {
 		// EOF is sent on both OK and Cancel, so whoever reads OutputChannel sees the end of output
 		// either way.
-		PipeWriter.EOF(OutputChannel);
+		SendEOF();
 
 		Cursor.Current = save;
+        }
 		this.Close();
     }
 
     private void bCancel_Click(object sender, System.EventArgs e)
     {
-    	PipeWriter.EOF(OutputChannel);
+    	SendEOF();
     	this.Close();
+    }
+
+    protected override void OnClosed(System.EventArgs e)
+    {
+        SendEOF();
+        base.OnClosed(e);
+    }
+
+    private void SendEOF()
+    {
+        if (eofSent)
+            return;
+        eofSent = true;
+        PipeWriter.EOF(OutputChannel);
     }
 
 }
