@@ -180,13 +180,16 @@ public class XmlExplorer : System.Windows.Forms.UserControl
 			// The old highlight may point at a line that no longer matches the rebuilt tree.
 			editor.HighlightedLine = -1;
 			
-			while (reader.Read())
+			bool pending = false;
+			while (pending || reader.Read())
 			{
+				pending = false;
 				if (reader.NodeType == XmlNodeType.Element)
 				{
 					string ename = reader.Name;
 
 					int depth = reader.Depth;
+					int line = reader.LineNumber;
 					// this is a simpler tree, only containing the elements already added..
 					string text = ename;
 					
@@ -214,6 +217,7 @@ public class XmlExplorer : System.Windows.Forms.UserControl
         				{
 							// read...
         					text = reader.ReadElementString();
+        					pending = true;
 						}	
         				else if (ename == "Class") 
         				{ 
@@ -288,7 +292,7 @@ public class XmlExplorer : System.Windows.Forms.UserControl
 					TreeNode newNode = new TreeNode(text);
 					
 					// Tag holds the reader's 1-based line number, used by the double-click jump.
-					newNode.Tag = reader.LineNumber;
+					newNode.Tag = line;
 					if (reduced)
 					{
 						newNode.ImageIndex = imageindex;

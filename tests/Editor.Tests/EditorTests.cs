@@ -105,6 +105,9 @@ public class EditorTests : IDisposable
 	[Fact]
 	public void XmlExplorerFollowsEditsAndMovesEditorToNode()
 	{
+		// An element right after a Name element, with nothing between them, still gets its node.
+		form.LoadSource(Source("c.ats", "<DalsatoApplication><Name>Shop</Name><Class Name=\"Order\"/></DalsatoApplication>\n"));
+		Assert.Equal(new[] { "Shop", "Order" }, Array.ConvertAll(new TreeNode[] { Tree.Nodes[0], Tree.Nodes[1] }, n => n.Text));
 		form.LoadSource(Source("b.ats", "<DalsatoTemplate>\n  <Name>B</Name>\n\n  <Output Language=\"CS\" />\n</DalsatoTemplate>\ntext <%= 1 %>\n"));
 		Assert.Equal(new[] { "<Name>", "<Output Language=\"CS\">" }, Array.ConvertAll(new TreeNode[] { Tree.Nodes[0], Tree.Nodes[1] }, n => n.Text));
 		Box.Select(Box.GetFirstCharIndexFromLine(2), 0);
