@@ -272,20 +272,23 @@ namespace Dalsato.Sample
 		}
 		internal OleDbDataAccessTransaction(System.Security.Principal.IPrincipal u,string c):base(u,c)
 		{
-			// Connections are cached per exact connection string in a static table, so every
-			// transaction on the same string shares one open OleDbConnection. Entries are never
-			// removed or closed here, which keeps the connection open for later transactions.
-			if(!OleDbDataAccessTransaction.cache.Contains(this.connection))
+			// An idle connection is cached per exact connection string in a static table. A
+			// transaction takes it out of the table while in use, or opens a new one if none is
+			// idle, and hands it back when it completes so it stays open for later transactions.
+			lock(OleDbDataAccessTransaction.cache)
 			{
-				con=new OleDbConnection(this.connection);
-				con.Open();
-				OleDbDataAccessTransaction.cache[this.connection]=con;
+				if(!OleDbDataAccessTransaction.cache.Contains(this.connection))
+				{
+					con=new OleDbConnection(this.connection);
+					con.Open();
+				}
+				else
+				{
+					con=(OleDbConnection)OleDbDataAccessTransaction.cache[this.connection];
+					OleDbDataAccessTransaction.cache.Remove(this.connection);
+				}
 			}
-			else
-				con=(OleDbConnection)OleDbDataAccessTransaction.cache[this.connection];
-			// Each transaction begins its own OleDbTransaction on the shared connection. OLE DB
-			// generally allows only one active transaction per connection, so a second
-			// StartTransaction with the same string can fail while the first is still open.
+			// Each transaction begins its own OleDbTransaction on a connection it alone uses.
 			trn=con.BeginTransaction();
 		}
 		/// <summary>
@@ -311,6 +314,7 @@ namespace Dalsato.Sample
 				OleDbTransaction temp=trn;
 				trn=null;
 				temp.Rollback();
+				ReleaseConnection();
 			}
 			else
 				throw new System.ApplicationException("You tried to rollback an transaction that is already dead");
@@ -331,10 +335,21 @@ namespace Dalsato.Sample
 				OleDbTransaction temp=trn;
 				trn=null;
 				temp.Commit();
+				ReleaseConnection();
 			}
 			else
 				throw new System.ApplicationException("You tried to commit a transaction that is already dead");
 			base.CommitTransaction();
+		}
+		private void ReleaseConnection()
+		{
+			lock(OleDbDataAccessTransaction.cache)
+			{
+				if(!OleDbDataAccessTransaction.cache.Contains(this.connection))
+					OleDbDataAccessTransaction.cache[this.connection]=con;
+				else
+					con.Close();
+			}
 		}
 	}
 	/// <summary>

@@ -47,7 +47,16 @@ namespace System.Data.OleDb
 
 		public void Open() { con.Open(); }
 		public void Close() { con.Close(); }
-		public OleDbTransaction BeginTransaction() { return new OleDbTransaction(con.BeginTransaction()); }
+		OleDbTransaction active;
+
+		// As with OLE DB, a connection runs one transaction at a time; a deferred BEGIN lets
+		// another connection to the same file start one meanwhile.
+		public OleDbTransaction BeginTransaction()
+		{
+			if (active != null && active.trn.Connection != null)
+				throw new InvalidOperationException("OleDbConnection does not support parallel transactions.");
+			return active = new OleDbTransaction(con.BeginTransaction(true));
+		}
 
 		// Restrictions are { catalog, schema, table name, table type or column name }.
 		public DataTable GetOleDbSchemaTable(Guid schema, object[] restrictions)

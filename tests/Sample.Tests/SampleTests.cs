@@ -99,6 +99,10 @@ public class SampleTests
         Supplier s = Supplier.ReadName(t, "DEF Supply Corporation");
         Assert.Equal("02 5550 1234", s.PhoneNumber);
         Assert.Same(s, Supplier.ReadName(t, "DEF Supply Corporation"));
+        // A second transaction on the same database while the first is still open.
+        DataAccessTransaction other = Start();
+        Assert.Equal(3, Supplier.ReadAll(other).Length);
+        other.CommitTransaction();
         t.CommitTransaction();
     }
 
