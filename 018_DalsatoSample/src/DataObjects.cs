@@ -176,13 +176,13 @@ namespace Dalsato.Sample
 		}
 
 		/// <summary>
-		/// The indexer casts to SupplierID while Add, Insert, Contains and Remove take strings, so
-		/// the stored element type decides which side fails the cast.
+		/// The indexer converts between SupplierID and the id strings that Add, Insert, Contains
+		/// and Remove store.
 		/// </summary>
 		public SupplierID this[int index] 
 		{
-			get {  return (SupplierID) List[index]; }
-			set {  List[index] = value; }
+			get {  return List[index] == null ? null : SupplierID.Parse ((string) List[index]); }
+			set {  List[index] = value == null ? null : value.Value; }
 		}
 
 		public int Add(string value) 
