@@ -213,7 +213,7 @@ namespace Dalsato.Sample
 		
 		protected override void ValidateClass(DataAccessTransaction trn, ValidationErrorCollection errors)
 		{
-			base.ValidateReferences (trn, errors);
+			base.ValidateClass (trn, errors);
 		}
 		 
 		public override string ToString()
