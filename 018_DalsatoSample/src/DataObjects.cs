@@ -86,7 +86,7 @@ namespace Dalsato.Sample
 
 		/// <summary>
 		/// Splits at the first colon; "Supplier:12" yields 12. No colon, a prefix other than
-		/// "Supplier", or a non-numeric tail throws, the last from Convert.ToInt32.
+		/// "Supplier", or a non-numeric tail other than "NotDefined" throws, the last from Convert.ToInt32.
 		/// </summary>
 		public static SupplierID Parse(string s)
 		{
@@ -94,7 +94,8 @@ namespace Dalsato.Sample
 			if (i == -1)
 				throw new ApplicationException("Invalid id");
 
-			int v = Convert.ToInt32 (s.Substring (i+1));
+			string tail = s.Substring (i+1);
+			int v = tail == "NotDefined" ? NotDefined : Convert.ToInt32 (tail);
 			string n = s.Substring (0, i);
 			switch (n)
 			{
@@ -126,8 +127,7 @@ namespace Dalsato.Sample
 		{
 			get 
 			{ 
-				// An undefined id prints as "Supplier:NotDefined", which Parse cannot read back,
-				// since Convert.ToInt32 fails on that tail.
+				// An undefined id prints as "Supplier:NotDefined", which Parse reads back as 0.
 				return "Supplier:" + (value == NotDefined ? "NotDefined" : value.ToString()); 
 			}
 			set 

@@ -34,7 +34,8 @@ namespace Dalsato.Sample
 			int i = s.IndexOf(":");
 			if (i == -1)
 				throw new ApplicationException("Invalid id");
-			int id = Convert.ToInt32(s.Substring(i + 1));
+			string n = s.Substring(i + 1);
+			int id = n == "NotDefined" ? NotDefined : Convert.ToInt32(n);
 			string t = s.Substring(0, i);
 			HardwareProductID _result = null;
 			switch (t)
@@ -72,7 +73,7 @@ namespace Dalsato.Sample
 		{
 			 get
 			{
-				// A value of 0 is shown as "NotDefined", and Parse cannot read that text back.
+				// A value of 0 is shown as "NotDefined", and Parse reads that text back as 0.
 				return "HardwareProduct:" +  (value == 0 ? "NotDefined" : value.ToString());
 			}
 			set

@@ -96,9 +96,10 @@ namespace Dalsato.Sample
             if (index == -1)
             	throw new ApplicationException("Invalid id");
 
-            // A non-numeric or out-of-range suffix throws from Convert.ToInt32 before the prefix
-            // is checked.
-            int v = Convert.ToInt32(s.Substring(index+1));
+            // "NotDefined" reads back as 0; another non-numeric or out-of-range suffix throws from
+            // Convert.ToInt32 before the prefix is checked.
+            string n = s.Substring(index+1);
+            int v = n == "NotDefined" ? NotDefined : Convert.ToInt32(n);
 
 			switch (s.Substring(0, index))
 			{
@@ -128,8 +129,7 @@ namespace Dalsato.Sample
 		}
 
 		/// <summary>
-		/// The getter writes 0 as "Product:NotDefined", which the setter cannot parse back because
-		/// the suffix is not numeric.
+		/// The getter writes 0 as "Product:NotDefined", which the setter parses back as 0.
 		/// </summary>
 		public virtual string Value
 		{
