@@ -14,19 +14,19 @@ namespace Dalsato.Sample
 		}
 		
 		/// <summary>
-		/// The indexer casts to HardwareProductID while Add, Contains, IndexOf, Insert and Remove
-		/// work with strings, so mixing the two makes the cast fail at run time.
+		/// The indexer converts between HardwareProductID and the id strings that Add, Contains,
+		/// IndexOf, Insert and Remove store.
 		/// </summary>
 		public HardwareProductID this[int index]  
 		{
 			get  
 			{
-				return(HardwareProductID) List[index];
+				return List[index] == null ? null : HardwareProductID.Parse((string) List[index]);
 			}
 			
 			set  
 			{
-				List[index] = value;
+				List[index] = value == null ? null : value.Value;
 			}
 		}
 
@@ -51,8 +51,8 @@ namespace Dalsato.Sample
 		}
 		
 		/// <summary>
-		/// This enumerator's Current casts each item to string, so a foreach over the collection
-		/// fails if the indexer setter has stored ID objects.
+		/// This enumerator's Current casts each item to string, which is how the collection
+		/// stores its ids.
 		/// </summary>
 		public HardwareProductIDEnumerator GetEnumerator() 
 		{
