@@ -8,8 +8,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs of SampleApplication (025), each through the classes of Dalsato.Sample.dll on a database
-// made by DBT from 018's script; and Sample.exe (022) run in the folder of its database.
+// The jobs of SampleApplication (UserInterface), each through the classes of Dalsato.Sample.dll on a database
+// made by DBT from Dalsato.Sample's script; and Sample.exe (Sample) run in the folder of its database.
 public class SampleTests
 {
     static readonly string Root = FindRoot();
@@ -19,7 +19,7 @@ public class SampleTests
     static string FindRoot()
     {
         string d = AppDomain.CurrentDomain.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(d, "018_DalsatoSample")))
+        while (!Directory.Exists(Path.Combine(d, "Dalsato.Sample")))
             d = Path.GetDirectoryName(d.TrimEnd(Path.DirectorySeparatorChar));
         return d;
     }
@@ -57,7 +57,7 @@ public class SampleTests
     public SampleTests()
     {
         connection = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" +
-            Path.Combine(NewDatabase("018_DalsatoSample/DataAccessSample.sql"), "DataAccessSample.mdb") + ";";
+            Path.Combine(NewDatabase("Dalsato.Sample/DataAccessSample.sql"), "DataAccessSample.mdb") + ";";
     }
 
     DataAccessTransaction Start() { return DataAccessController.StartTransaction(User, connection); }
@@ -308,7 +308,7 @@ public class SampleTests
     [Fact]
     public void ConsoleSampleRunsEveryStepInTheFolderOfItsDatabase()
     {
-        string output = Run(NewDatabase("022_Sample/DataAccessSample.sql"), "Sample.exe", "");
+        string output = Run(NewDatabase("Sample/DataAccessSample.sql"), "Sample.exe", "");
         Assert.DoesNotContain("ERROR", output);
         Assert.Contains("Found product : Product Two", output);
         Assert.Contains("Order: 12345 147", output);

@@ -1,0 +1,40 @@
+-- Sample database of Sample.exe (the older generation of data objects: _ID, _TYPE, _SEQUENCE
+-- columns), MS Access dialect. Run in the folder Sample.exe is started from, e.g.:
+--   cd Sample && mono ../bin/DBT.exe /driver:System.Data.OleDb /script:DataAccessSample.sql
+-- OleDb.Jet.CreateDatabase DataAccessSample.mdb
+-- Connect: Provider=Microsoft.Jet.OLEDB.4.0;Data Source=DataAccessSample.mdb;
+
+CREATE TABLE [PRODUCT] (
+	[_ID] INTEGER NOT NULL,
+	[_TYPE] TEXT(32) NOT NULL,
+	[_SEQUENCE] INTEGER NOT NULL,
+	[NAME1] TEXT(32),
+	[CATEGORY] TEXT(8) NOT NULL,
+	[PRICE] CURRENCY,
+	[DESCRIPTION1] MEMO,
+	CONSTRAINT [PK_PRODUCT] PRIMARY KEY ([_ID])
+)
+GO
+
+CREATE TABLE [ORDER1] (
+	[_ID] INTEGER NOT NULL,
+	[_TYPE] TEXT(32) NOT NULL,
+	[_SEQUENCE] INTEGER NOT NULL,
+	[CODE] INTEGER,
+	CONSTRAINT [PK_ORDER1] PRIMARY KEY ([_ID])
+)
+GO
+
+CREATE TABLE [ORDER_LINE] (
+	[_ID] INTEGER NOT NULL,
+	[_TYPE] TEXT(32) NOT NULL,
+	[_SEQUENCE] INTEGER NOT NULL,
+	[ORDER1] INTEGER NOT NULL,
+	[PRODUCT] INTEGER NOT NULL,
+	[SHIPPING] CURRENCY,
+	[QUANTITY] DECIMAL(12,4),
+	CONSTRAINT [PK_ORDER_LINE] PRIMARY KEY ([_ID]),
+	CONSTRAINT [FK_ORDER_LINE_ORDER1] FOREIGN KEY ([ORDER1]) REFERENCES [ORDER1] ([_ID]),
+	CONSTRAINT [FK_ORDER_LINE_PRODUCT] FOREIGN KEY ([PRODUCT]) REFERENCES [PRODUCT] ([_ID])
+)
+GO
