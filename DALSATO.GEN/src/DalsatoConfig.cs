@@ -104,9 +104,9 @@ namespace DALSATO.GEN {
         /// off. Example: {a,b,c,d} plus c gives {c,a,b,d}; plus e gives {e,a,b,c}.
         /// </summary>
         public void AddRecentGenerator(string filename) {
-            string[] oldone = new string[RecentGenerators.Length];
+            string[] reordered = new string[RecentGenerators.Length];
 
-            oldone[0] = filename;
+            reordered[0] = filename;
                 
             int pos = 0;
 
@@ -114,18 +114,18 @@ namespace DALSATO.GEN {
                 if (RecentGenerators[pos] == filename) 
                     pos++;
 
-                oldone[i] = RecentGenerators[pos++];
+                reordered[i] = RecentGenerators[pos++];
             }
 
             for (int i = 0; i < RecentGenerators.Length; i++) {
-                RecentGenerators[i] = oldone[i];
+                RecentGenerators[i] = reordered[i];
             }
         }
 
         public void AddRecentSource(string filename) {
-            string[] oldone = new string[RecentSources.Length];
+            string[] reordered = new string[RecentSources.Length];
 
-            oldone[0] = filename;
+            reordered[0] = filename;
                 
             int pos = 0;
 
@@ -133,11 +133,11 @@ namespace DALSATO.GEN {
                 if (RecentSources[pos] == filename) 
                     pos++;
 
-                oldone[i] = RecentSources[pos++];
+                reordered[i] = RecentSources[pos++];
             }
 
             for (int i = 0; i < RecentSources.Length; i++) {
-                RecentSources[i] = oldone[i];
+                RecentSources[i] = reordered[i];
             }
         }
 
@@ -149,9 +149,9 @@ namespace DALSATO.GEN {
             CurrentProjectBasePath = filename;
             CurrentApplicationFilename = "";
 
-            string[] oldone = new string[RecentProjects.Length];
+            string[] reordered = new string[RecentProjects.Length];
 
-            oldone[0] = filename;
+            reordered[0] = filename;
                 
             int pos = 0;
 
@@ -159,11 +159,11 @@ namespace DALSATO.GEN {
                 if (RecentProjects[pos] == filename) 
                     pos++;
 
-                oldone[i] = RecentProjects[pos++];
+                reordered[i] = RecentProjects[pos++];
             }
 
             for (int i = 0; i < RecentProjects.Length; i++) {
-                RecentProjects[i] = oldone[i];
+                RecentProjects[i] = reordered[i];
             }
         }
 
@@ -174,9 +174,9 @@ namespace DALSATO.GEN {
             CurrentProjectBasePath = "";
             CurrentApplicationFilename = filename;
 
-            string[] oldone = new string[RecentApplications.Length];
+            string[] reordered = new string[RecentApplications.Length];
 
-            oldone[0] = filename;
+            reordered[0] = filename;
                 
             int pos = 0;
 
@@ -184,11 +184,11 @@ namespace DALSATO.GEN {
                 if (RecentApplications[pos] == filename) 
                     pos++;
 
-                oldone[i] = RecentApplications[pos++];
+                reordered[i] = RecentApplications[pos++];
             }
 
             for (int i = 0; i < RecentApplications.Length; i++) {
-                RecentApplications[i] = oldone[i];
+                RecentApplications[i] = reordered[i];
             }
         }
 

@@ -51,8 +51,7 @@ namespace DALSATO.GEN {
 
 		private static string LanguagePath {
 			get {
-				DalsatoConfig c = DalsatoConfig.ReadConfig ();
-				return c.DalsatoTemplatePath;
+				return DalsatoConfig.ReadConfig ().DalsatoTemplatePath;
 			}
 		}
 

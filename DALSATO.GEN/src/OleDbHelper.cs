@@ -167,8 +167,7 @@ namespace DALSATO.GEN {
 					// DATA_TYPE holds the numeric OLE DB type code. Its enum name, such as
 					// "Integer", is the key used by both mapping tables, so an unlisted name
 					// throws there.
-					OleDbType ts = (OleDbType) Convert.ToInt32(colrow["DATA_TYPE"]);
-					c.DATA_TYPE = ts.ToString();
+					c.DATA_TYPE = ((OleDbType) Convert.ToInt32(colrow["DATA_TYPE"])).ToString();
 					c.FRAMEWORK_TYPE = MapFrameworkType(c.DATA_TYPE);
 					c.SQL_TYPE = MapSqlType(c.DATA_TYPE);
 					c.OLEDB_TYPE = c.DATA_TYPE;
@@ -298,15 +297,15 @@ namespace DALSATO.GEN {
 			//
 			if (myconfig.IdentityHeuristic) {
 				// Only a table with exactly one Integer primary key column is changed. With two or
-				// more such columns, unique_found_pk_int becomes true and nothing is set.
+				// more such columns, multiple_pk_int becomes true and nothing is set.
 				foreach (SchemaTable current in schema) {
 					bool found_pk_int = false;
-					bool unique_found_pk_int = false;
+					bool multiple_pk_int = false;
 					SchemaColumn foundcol = null;
 					foreach (SchemaColumn c in current.PRIMARY_KEY_COLUMNS) {
 						if (c.DATA_TYPE == "Integer") {
 							if (found_pk_int) {
-								unique_found_pk_int = true;
+								multiple_pk_int = true;
 							}
 							else {
 								found_pk_int = true;
@@ -314,7 +313,7 @@ namespace DALSATO.GEN {
 							}
 						}
 					}
-					if (found_pk_int && !unique_found_pk_int) {
+					if (found_pk_int && !multiple_pk_int) {
 						foundcol.IDENTITY = true;
 						foundcol.READ_ONLY = true;
 					}

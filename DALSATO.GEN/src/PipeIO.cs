@@ -39,8 +39,7 @@ namespace DALSATO.GEN {
 		//
 		//
 		public static void EOF(string name) {
-			PipeWriter d = CreatePipe(name);
-			d.Close(true);
+			CreatePipe(name).Close(true);
 		}
 		public static PipeWriter CreatePipe(string name) {
 			// FileMode.Open requires the file to exist already. Seeking to the end appends after

@@ -111,7 +111,7 @@ namespace DALSATO.GEN
 					CurrentTable = r["TABLE_NAME"].ToString();
 
 					// Always exclude dtproperties;  this is a system table used by SqlServer for its enterprise manager
-					if( CurrentTable.ToString().ToLower() != "dtproperties" )
+					if( CurrentTable.ToLower() != "dtproperties" )
 						isothertable = true;
 					else
 						isothertable = false;

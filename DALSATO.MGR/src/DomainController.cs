@@ -16,16 +16,12 @@ namespace DALSATO.MGR
 
         public bool GenerateTemplate(bool debug, GeneratorDefinition defn, string pipename, GeneratorConfig config, bool closepipe, out string message)
         {
-            Generator Gen = this.LoadGenerator(defn);
-
-            return Gen.GenerateTemplate(debug, pipename, config, closepipe, out message);
+            return this.LoadGenerator(defn).GenerateTemplate(debug, pipename, config, closepipe, out message);
         }
 
         public Hashtable GetTemplateVariables(GeneratorDefinition defn, GeneratorConfig config)
         {
-            Generator g = this.LoadGenerator(defn);
-
-            return g.GetTemplateVariables(config);
+            return this.LoadGenerator(defn).GetTemplateVariables(config);
         }
 
         private Generator LoadGenerator(GeneratorDefinition defn)

@@ -62,8 +62,7 @@ namespace DALSATO.APPGEN
 			{
 				throw new ApplicationException("NameMapper '" + lang + "' is not initialised");
 			}
-			NameMapper Domain = (NameMapper)MapperTable[lang];
-			return Domain.GenerateName(name, ns);
+			return ((NameMapper)MapperTable[lang]).GenerateName(name, ns);
 		}
 
 		public void RegisterName(string name, string ns, string newname)

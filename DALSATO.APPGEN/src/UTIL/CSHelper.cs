@@ -65,17 +65,17 @@ namespace DALSATO.UTIL
 
         public string FieldName(string classname, string name)
         {
-            string classkey = "F#" + classname + "#" + name;
+            string fieldKey = "F#" + classname + "#" + name;
             if (ds == null)
             {
                 LoadData();
             }
-            if (!ds.ContainsKey(classkey))
+            if (!ds.ContainsKey(fieldKey))
             {
-                ds[classkey] = GenerateName(classname, name);
+                ds[fieldKey] = GenerateName(classname, name);
                 changed = true;
             }
-            return (string)ds[classkey];
+            return (string)ds[fieldKey];
         }
 
 
