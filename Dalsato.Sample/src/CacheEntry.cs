@@ -2,10 +2,10 @@ namespace Dalsato.Sample
 {
 	internal class CacheEntry
 	{
-		private IDataObject _d;
-		private OperationType _t;
-		private bool _p;
-		private int _s;
+		private IDataObject _obj;
+		private OperationType _state;
+		private bool _processed;
+		private int _sequence;
 
 		/// <summary>
 		/// Every entry starts unprocessed; the sequence number is fixed at construction and never
@@ -13,21 +13,21 @@ namespace Dalsato.Sample
 		/// </summary>
 		internal CacheEntry(IDataObject d, OperationType t, int s)
 		{
-			_d = d;
-			_t = t;
-			_p = false;
-			_s = s;
+			_obj = d;
+			_state = t;
+			_processed = false;
+			_sequence = s;
 		}
 
-		internal int Sequence { get { return _s; } }
-		internal bool Processed { get { return _p; } set { _p = value; } }
-		internal OperationType State { get { return _t; } set { _t = value; } }
-		internal IDataObject obj { get { return _d; } }
+		internal int Sequence { get { return _sequence; } }
+		internal bool Processed { get { return _processed; } set { _processed = value; } }
+		internal OperationType State { get { return _state; } set { _state = value; } }
+		internal IDataObject obj { get { return _obj; } }
 
 		internal void Update (IDataObject d, OperationType t)
 		{
-			_d = d;
-			_t = t;
+			_obj = d;
+			_state = t;
 		}
 
 		/// <summary>
@@ -36,7 +36,7 @@ namespace Dalsato.Sample
 		/// </summary>
 		internal bool SameInstance(IDataObject o)
 		{
-			if (_d == o)
+			if (_obj == o)
 				return true;
 			return false;
 		}

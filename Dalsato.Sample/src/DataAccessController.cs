@@ -93,7 +93,7 @@ namespace Dalsato.Sample
 			/// during enumeration invalidates it.
 			/// </summary>
 			public ValidationErrorEnumerator(ValidationErrorCollection mappings) {
-				temp = ((System.Collections.IEnumerable)(mappings));
+				temp = mappings;
 				baseEnumerator = temp.GetEnumerator();
 			}
 			public string Current {

@@ -254,8 +254,7 @@ namespace Dalsato.Sample
 				throw new ApplicationException ("Found more than one matching row");
 			if (_objects.Length == 0)
 				return null;
-			HardwareProduct _ret = (HardwareProduct)_objects[0];
-			return _ret;
+			return _objects[0];
         }
 
         public static HardwareProduct[] ReadAll(DataAccessTransaction trn)

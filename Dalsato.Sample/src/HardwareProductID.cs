@@ -74,7 +74,7 @@ namespace Dalsato.Sample
 			 get
 			{
 				// A value of 0 is shown as "NotDefined", and Parse reads that text back as 0.
-				return "HardwareProduct:" +  (value == 0 ? "NotDefined" : value.ToString());
+				return "HardwareProduct:" +  (value == NotDefined ? "NotDefined" : value.ToString());
 			}
 			set
 			{
@@ -90,7 +90,7 @@ namespace Dalsato.Sample
 				// The display text set by LoadToString takes precedence; without it, the same text
 				// as Value is returned.
 				if (_ToString == null)
-					return "HardwareProduct:" +  (value == 0 ? "NotDefined" : value.ToString());
+					return "HardwareProduct:" +  (value == NotDefined ? "NotDefined" : value.ToString());
 				else
 					return _ToString;
 			}

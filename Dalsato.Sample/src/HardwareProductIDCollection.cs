@@ -72,7 +72,7 @@ namespace Dalsato.Sample
 			
 			public HardwareProductIDEnumerator(HardwareProductIDCollection mappings) 
 			{
-				temp = (IEnumerable)(mappings);
+				temp = mappings;
 				baseEnumerator = temp.GetEnumerator();
 			}
 		

@@ -26,12 +26,12 @@ namespace Dalsato.Sample
 
         public bool IsNotDefined
         {
-            get { return (value == 0); }
+            get { return (value == NotDefined); }
         }
 
         public bool IsDefined
         {
-            get { return !(value == 0); }
+            get { return !(value == NotDefined); }
         }
 
         protected internal int IntegerValue
@@ -135,7 +135,7 @@ namespace Dalsato.Sample
 		{
 			get
 			{
-				return "Product:" + (value == 0 ?"NotDefined": value.ToString());
+				return "Product:" + (value == NotDefined ?"NotDefined": value.ToString());
 			}
 			set
 			{
@@ -152,7 +152,7 @@ namespace Dalsato.Sample
 			get
 			{
 				if (_ToString == null)
-					return "Product:" + (value == 0 ?"NotDefined": value.ToString());
+					return "Product:" + (value == NotDefined ?"NotDefined": value.ToString());
 				else
 					return _ToString;
 			}

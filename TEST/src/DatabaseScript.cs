@@ -42,8 +42,8 @@ namespace TEST
 			Console.WriteLine("Copyright (c) Dalsato Pty Ltd 2003-2004. All rights reserved.");
 			Console.WriteLine();
 
-			DatabaseScript dba = new DatabaseScript();
-			dba.Execute(args);
+			DatabaseScript script = new DatabaseScript();
+			script.Execute(args);
 		}
 
 		private void Execute(string[] args)
@@ -156,11 +156,11 @@ namespace TEST
 				Console.WriteLine("Database ... open '" + this.Connection + "'\n");
 			}
 
-			TextReader TI;
+			TextReader reader;
 			// With no /script, the pre pass is skipped and batches are typed at the console, with
 			// a ">" prompt after each line.
-			if (filename == null) TI = Console.In;
-			else TI = new StreamReader(filename);
+			if (filename == null) reader = Console.In;
+			else reader = new StreamReader(filename);
 
 			string line = "";
 			int linecount = 0;
@@ -168,7 +168,7 @@ namespace TEST
 			string buf = "";
 
 			if (filename == null) Console.Write(">");
-			while ((line = TI.ReadLine()) != null)
+			while ((line = reader.ReadLine()) != null)
 			{
 				linecount ++;
 

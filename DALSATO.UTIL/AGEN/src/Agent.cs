@@ -58,19 +58,19 @@ namespace DALSATO.UTIL
             Console.WriteLine("");
 
             string errLoc = "";
-            StreamReader ip = null;
+            StreamReader reader = null;
             try
             {
                 if (args.Length == 1 && args[0].StartsWith("@"))
                 {
                     string filename = args[0].Substring(1);
-                    ip = new StreamReader(args[0].Substring(1));
+                    reader = new StreamReader(args[0].Substring(1));
 			
                     int count = 0;
                     // Each non-blank line is parsed as its own complete command line, so every
                     // line must carry its own /agent: and runs independently; options are not
                     // merged across lines.
-                    for(string line; (line = ip.ReadLine()) != null; )
+                    for(string line; (line = reader.ReadLine()) != null; )
                     {
                         count++;
                         // Updated before the line is processed so an exception from that line is
@@ -86,7 +86,7 @@ namespace DALSATO.UTIL
                     }
                     // The finally block closes the reader again; it is not set back to null here,
                     // so Close is called twice on this path.
-                    ip.Close();		
+                    reader.Close();		
                 }
                 else
                 {
@@ -109,9 +109,9 @@ namespace DALSATO.UTIL
             }
             finally
             {
-                if (ip != null)
+                if (reader != null)
                 {
-                    ip.Close();
+                    reader.Close();
                 }
             }
 
@@ -251,11 +251,11 @@ namespace DALSATO.UTIL
                 throw new ApplicationException("The specified generator template does not exist");
             }
             
-            foreach(string fncur in filenames)
+            foreach(string agentFile in filenames)
             {
                 // The same output override goes to every match, so with a wildcard each generator
                 // writes to that one file.
-                ExecuteGenerator(DebugEnabled, basedir, prjpath, fncur, output);
+                ExecuteGenerator(DebugEnabled, basedir, prjpath, agentFile, output);
             }
             Console.WriteLine("COMPLETED");
         }

@@ -20,7 +20,7 @@ namespace Dalsato.Sample
 
 		public override string Value
 		{
-			get { return "SoftwareProduct:" + (value == 0 ? "NotDefined" : value.ToString()); }
+			get { return "SoftwareProduct:" + (value == NotDefined ? "NotDefined" : value.ToString()); }
 		}
 
 		public override string ToString ()
