@@ -14,7 +14,7 @@ namespace DALSATO.APP
 	public class RenveLix {
 		private const string UsageError = 
 			 "Usage: RenveLix -debug -nodomain -distribution:license -define:symbol";
-		private static PipeReader pipemanager; //used to intercept console output
+		private static PipeReader pipeReader; //used to intercept console output
 		internal static bool Licensed = false;
 		public static Form SplashScreenForm;
 		
@@ -49,8 +49,8 @@ namespace DALSATO.APP
 				// single-threaded apartment.
 				t.ApartmentState = ApartmentState.STA;
 				t.Start();
-				pipemanager = new PipeReader();
-				PipeWriter pw = PipeWriter.CreatePipe(pipemanager.CreatePipe());
+				pipeReader = new PipeReader();
+				PipeWriter pw = PipeWriter.CreatePipe(pipeReader.CreatePipe());
 				// Redirected before any Console.Write so the banner and switch messages reach the
 				// pipe reader handed to the main form.
 				Console.SetOut(pw);
@@ -65,7 +65,7 @@ namespace DALSATO.APP
 				ParseCommandLine(args);
 				// Settings are saved after switches are parsed.
 				config.WriteConfig();
-				DalsatoForm af = new DalsatoForm(pipemanager, args);
+				DalsatoForm af = new DalsatoForm(pipeReader, args);
 				// Registered before Application.Run so exceptions on the UI thread reach the
 				// form's handler instead of this catch.
 				System.Windows.Forms.Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(af.ThreadExceptionHandler);

@@ -1227,7 +1227,7 @@ public class DalsatoCompiler {
 
 		// Information about the User Variables
 		foreach (TemplateDefinitionUserVariable userVariable in SourceTemplateDefinition.UserVariables) {
-			WriteLine(sw, " \t\t\tSetUserVariableInfo( \"" + userVariable.Name + "\", \"" + Utilities.Esc((string)userVariable.Prompt) + "\" ) ; ");
+			WriteLine(sw, " \t\t\tSetUserVariableInfo( \"" + userVariable.Name + "\", \"" + Utilities.Esc(userVariable.Prompt) + "\" ) ; ");
 		}
 
 		WriteLine(sw, "\t\t}");

@@ -98,12 +98,12 @@ namespace DALSATO.APP {
         public static void Unload(string path) {
 
             // Must be lower-cased the same way as in LoadRemoteDomain, or the key will not match.
-            string absolute = path.ToLower();
+            string key = path.ToLower();
 
             lock (DomainCache) {               
 
-                if (DomainCache.ContainsKey(absolute)) {
-                    DomainInfo info = (DomainInfo) DomainCache[absolute];
+                if (DomainCache.ContainsKey(key)) {
+                    DomainInfo info = (DomainInfo) DomainCache[key];
 
                     if (info.valid) {
                         try {
@@ -136,12 +136,12 @@ namespace DALSATO.APP {
         /// </summary>
         private static RemoteDomainManager LoadRemoteDomain (string path) {
 
-            string absolute = path.ToLower();
+            string key = path.ToLower();
 		
             DomainInfo info;
 		
-            if (DomainCache.ContainsKey(absolute)) {
-                info = (DomainInfo) DomainCache[absolute];
+            if (DomainCache.ContainsKey(key)) {
+                info = (DomainInfo) DomainCache[key];
             }
             else {
                 info = new DomainInfo ();
@@ -176,8 +176,8 @@ namespace DALSATO.APP {
 
             // Stored only after the load succeeded. If a brand-new entry fails, it never enters
             // the cache.
-            if (! DomainCache.ContainsKey(absolute)) {
-                DomainCache[absolute] = info;
+            if (! DomainCache.ContainsKey(key)) {
+                DomainCache[key] = info;
             }
             return info.manager;
         }

@@ -342,27 +342,27 @@ namespace DALSATO.APP {
 
             for (int v = 0; v < userVariables.Length; v++) {
 
-                TemplateDefinitionUserVariable userx = userVariables[v];
+                TemplateDefinitionUserVariable variable = userVariables[v];
 
                 // (1) set the default value for the variable
 
                 string value = "";
                 // A null or empty default becomes "". A variable with no default still gets an
                 // entry.
-                if (userx.Default != null && userx.Default.Length > 0) {
-                    value = (string) userx.Default;
+                if (variable.Default != null && variable.Default.Length > 0) {
+                    value = variable.Default;
                 }
 
                 // (2) file variables are kept relative to the generator file
 
                 bool file = false;
 
-                if (userx.Type == TemplateDefinitionUserVariable.VariableType.INPUTFILE ||
-                    userx.Type == TemplateDefinitionUserVariable.VariableType.OUTPUTFILE) {
+                if (variable.Type == TemplateDefinitionUserVariable.VariableType.INPUTFILE ||
+                    variable.Type == TemplateDefinitionUserVariable.VariableType.OUTPUTFILE) {
                     file = true;
                 }
 
-                Config.AddUserVariable(userx.Name, value, file);
+                Config.AddUserVariable(variable.Name, value, file);
             }
         }
 

@@ -236,15 +236,15 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
         // Line number support
         if (td.VarLineNumber)
             {
-            // Each row puts its label at xccord and its input labelsize to the right, then moves
+            // Each row puts its label at xcoord and its input labelsize to the right, then moves
             // ycoord down by yincr. panel.tab++ gives inputs a tab order in creation order that
             // continues from the caller's panel.
-            l_linenumbersenabled.Location = new Point(panel.xccord, panel.ycoord);
+            l_linenumbersenabled.Location = new Point(panel.xcoord, panel.ycoord);
             l_linenumbersenabled.Text = "Enable Line Numbers:";
             l_linenumbersenabled.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
             l_linenumbersenabled.Font = new Font("Verdana", 10, FontStyle.Regular);
 
-            t_linenumbersenabled.Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+            t_linenumbersenabled.Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
             t_linenumbersenabled.TabIndex = panel.tab++;
             t_linenumbersenabled.Name = "t_linenumbersenabled";
             t_linenumbersenabled.Size = new System.Drawing.Size(10, panel.ysize);
@@ -283,11 +283,11 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
             panel.ycoord += panel.yincr;
             }
 
-        l_outputfile.Location = new Point(panel.xccord, panel.ycoord);
+        l_outputfile.Location = new Point(panel.xcoord, panel.ycoord);
         l_outputfile.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
         l_outputfile.Font = new Font("Verdana", 10, FontStyle.Regular);
 
-        t_outputfile.Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+        t_outputfile.Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
         t_outputfile.TabIndex = panel.tab++;
         t_outputfile.Name = "t_outputfile";
         t_outputfile.Size = new System.Drawing.Size(panel.textsize, panel.ysize);
@@ -316,7 +316,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
             }
 
         // The browse button sits 20 pixels to the right of the text box on the same row.
-        t_outputfilebrowse.Location = new Point(panel.xccord + panel.labelsize + panel.textsize + 20, panel.ycoord);
+        t_outputfilebrowse.Location = new Point(panel.xcoord + panel.labelsize + panel.textsize + 20, panel.ycoord);
         t_outputfilebrowse.TabIndex = panel.tab++;
         t_outputfilebrowse.Text = "Browse...";
         t_outputfilebrowse.Click += new EventHandler(t_outputfilebrowse_Click);
@@ -325,12 +325,12 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
         if (td.VarUserCommand)
             {
             // Execute Program
-            l_execute.Location = new Point(panel.xccord, panel.ycoord);
+            l_execute.Location = new Point(panel.xcoord, panel.ycoord);
             l_execute.Text = "User command:";
             l_execute.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
             l_execute.Font = new Font("Verdana", 10, FontStyle.Regular);
 
-            t_execute.Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+            t_execute.Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
             t_execute.TabIndex = panel.tab++;
             t_execute.Name = "t_execute";
             t_execute.Size = new System.Drawing.Size(panel.textsize, panel.ysize);
@@ -364,7 +364,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
 
             // Create user variable label
             l_variables[count] = new Label();
-            l_variables[count].Location = new Point(panel.xccord, panel.ycoord);
+            l_variables[count].Location = new Point(panel.xcoord, panel.ycoord);
             l_variables[count].Text = defn.Prompt + ":";
             l_variables[count].Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
             l_variables[count].Font = new Font("Verdana", 10, FontStyle.Regular);
@@ -376,7 +376,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
                     {
                     // Create user variable text entry
                     t_variables[count] = new TextBox();
-                    t_variables[count].Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+                    t_variables[count].Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
                     t_variables[count].TabIndex = panel.tab++;
                     t_variables[count].Name = defn.Name;
                     t_variables[count].Visible = showVar;
@@ -397,7 +397,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
                     {
                     // Create user variable checkbox entry
                     t_variables[count] = new CheckBox();
-                    t_variables[count].Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+                    t_variables[count].Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
                     t_variables[count].TabIndex = panel.tab++;
                     t_variables[count].Name = defn.Name;
                     t_variables[count].Size = new System.Drawing.Size(panel.textsize, panel.ysize);
@@ -408,7 +408,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
                     {
                     // Create user variable combobox entry
                     t_variables[count] = new ComboBox();
-                    t_variables[count].Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+                    t_variables[count].Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
                     t_variables[count].TabIndex = panel.tab++;
                     t_variables[count].Name = defn.Name;
                     t_variables[count].Visible = showVar;
@@ -430,7 +430,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
                     t_variables[count] = new FileEntry();
                     // FileEntry uses ShowVisible rather than Visible so its browse button can copy
                     // the same state later.
-                    t_variables[count].Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+                    t_variables[count].Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
                     t_variables[count].TabIndex = panel.tab++;
                     t_variables[count].Name = defn.Name;
                     t_variables[count].Size = new System.Drawing.Size(panel.textsize, panel.ysize);
@@ -445,7 +445,7 @@ internal void InitialiseForm(LayoutPanel panel, TemplateDefinition td, bool incl
                     {
                     // Create user variable file entry
                     t_variables[count] = new FileEntry();
-                    t_variables[count].Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+                    t_variables[count].Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
                     t_variables[count].TabIndex = panel.tab++;
                     t_variables[count].Name = defn.Name;
                     t_variables[count].Size = new System.Drawing.Size(panel.textsize, panel.ysize);

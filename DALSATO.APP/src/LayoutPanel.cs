@@ -12,7 +12,7 @@ namespace DALSATO.APP
 		public Panel p;       // Panel
 		public int ysize=18,yincr=25; // Y occupancy and increment
 		public int labelsize=180, textsize=300; // Widths of label and text portions
-		public int xccord=10;   // X coordinate of label field
+		public int xcoord=10;   // X coordinate of label field
 		public int ycoord=10;   // Y coordinate of label field
 		public int tab=1;      //  tab index
 
@@ -27,7 +27,7 @@ namespace DALSATO.APP
 		{
 			ysize=18;yincr=25;
 			labelsize=180;textsize=300;
-			xccord=10;ycoord=10;
+			xcoord=10;ycoord=10;
 			tab=1;
 		}
 	}

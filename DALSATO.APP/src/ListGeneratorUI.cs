@@ -63,14 +63,14 @@ namespace DALSATO.APP
 			t_listfilename = new TextBox();
 
 			l_listfilename = new Label ();
-			l_listfilename.Location=new Point (panel.xccord,panel.ycoord);
+			l_listfilename.Location=new Point (panel.xcoord,panel.ycoord);
 			l_listfilename.Text="CSV Input File:";
 			l_listfilename.Size=new Size (panel.labelsize,panel.ysize);
 			l_listfilename.Font=new Font ("Verdana",10,FontStyle.Regular); 
 
 			// The field starts where the label ends. With the defaults that is x = 10 + 180 = 190,
 			// and it is 300 wide.
-			t_listfilename.Location=new Point (panel.xccord+panel.labelsize,panel.ycoord);
+			t_listfilename.Location=new Point (panel.xcoord+panel.labelsize,panel.ycoord);
 			// Takes the current tab index and advances the cursor for the next field.
 			t_listfilename.TabIndex=panel.tab++;
 			t_listfilename.Name="t_listfilename";
@@ -79,7 +79,7 @@ namespace DALSATO.APP
 			t_listfilenamebrowse = new Button ();
 			// Placed 20 pixels past the text box. With the defaults that is x = 10 + 180 + 300 +
 			// 20 = 510.
-			t_listfilenamebrowse.Location=new Point (panel.xccord+panel.labelsize+panel.textsize+20,panel.ycoord);
+			t_listfilenamebrowse.Location=new Point (panel.xcoord+panel.labelsize+panel.textsize+20,panel.ycoord);
 			t_listfilenamebrowse.TabIndex=2;
 			t_listfilenamebrowse.Text="Browse..."; 
 			t_listfilenamebrowse.Click +=new System.EventHandler (this.t_listfilenamebrowse_Click);
@@ -91,12 +91,12 @@ namespace DALSATO.APP
 			t_listheadingsenabled = new CheckBox ();
 			l_listheadingsenabled = new Label ();
 
-			l_listheadingsenabled.Location=new Point (panel.xccord,panel.ycoord);
+			l_listheadingsenabled.Location=new Point (panel.xcoord,panel.ycoord);
 			l_listheadingsenabled.Text="CSV Header Row?:";
 			l_listheadingsenabled.Size=new Size (panel.labelsize,panel.ysize);
 			l_listheadingsenabled.Font=new Font ("Verdana",10,FontStyle.Regular); 
 
-			t_listheadingsenabled.Location=new Point (panel.xccord+panel.labelsize,panel.ycoord);
+			t_listheadingsenabled.Location=new Point (panel.xcoord+panel.labelsize,panel.ycoord);
 			t_listheadingsenabled.TabIndex=panel.tab++;
 			t_listheadingsenabled.Name="t_listheadingsenabled";
 			t_listheadingsenabled.Size=new Size (10,panel.ysize);

@@ -74,11 +74,11 @@ namespace DALSATO.APP
 
 			// Each row starts at the panel's current y. The label is labelsize wide, and the input
 			// begins right after it.
-			this.l_oledbprovider.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			this.l_oledbprovider.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			this.l_oledbprovider.Text = "Provider:";
 			this.l_oledbprovider.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
 			this.l_oledbprovider.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
-			this.t_oledbprovider.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			this.t_oledbprovider.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			// The post-increment gives out tab order in layout order and leaves panel.tab ready
 			// for the next control.
 			this.t_oledbprovider.TabIndex = panel.tab++;
@@ -88,39 +88,39 @@ namespace DALSATO.APP
 			// after the button is placed.
 			panel.ycoord += panel.yincr;
 
-			this.l_oledbsource.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			this.l_oledbsource.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			this.l_oledbsource.Text = "Data Source:";
 			this.l_oledbsource.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
 			this.l_oledbsource.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
-			this.t_oledbsource.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			this.t_oledbsource.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			this.t_oledbsource.TabIndex = panel.tab++;
 			this.t_oledbsource.Name = "t_oledbsource";
 			this.t_oledbsource.Size = new System.Drawing.Size(panel.textsize, panel.ysize);
 
 			// Placed 16 pixels past the end of the source box. For example, x 10, label 100 and
 			// text 200 put the button at x 326.
-			this.b_oledbsourcebrowse.Location = new System.Drawing.Point(panel.xccord + panel.labelsize + panel.textsize + 16, panel.ycoord);
+			this.b_oledbsourcebrowse.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize + panel.textsize + 16, panel.ycoord);
 			this.b_oledbsourcebrowse.TabIndex = panel.tab++;
 			this.b_oledbsourcebrowse.Size = new System.Drawing.Size(60, 20);
 			this.b_oledbsourcebrowse.Text = "Browse...";
 			this.b_oledbsourcebrowse.Click += new System.EventHandler(b_oledbsourcebrowse_Click);
 			panel.ycoord += panel.yincr;
 
-			this.l_oledbdatabase.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			this.l_oledbdatabase.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			this.l_oledbdatabase.Text = "Database Name:";
 			this.l_oledbdatabase.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
 			this.l_oledbdatabase.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
-			this.t_oledbdatabase.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			this.t_oledbdatabase.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			this.t_oledbdatabase.TabIndex = panel.tab++;
 			this.t_oledbdatabase.Name = "t_oledbdatabase";
 			this.t_oledbdatabase.Size = new System.Drawing.Size(120, panel.ysize);
 			panel.ycoord += panel.yincr; 
 
-			this.l_identity.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			this.l_identity.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			this.l_identity.Text = "Autonumber hueristic:";
 			this.l_identity.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
 			this.l_identity.Font = new System.Drawing.Font("Verdana", 10F, System.Drawing.FontStyle.Regular);
-			this.t_identity.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			this.t_identity.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			this.t_identity.TabIndex = panel.tab++;
 			this.t_identity.Name = "t_identity";
 			this.t_identity.Size = new System.Drawing.Size(120, panel.ysize);

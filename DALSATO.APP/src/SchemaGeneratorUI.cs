@@ -64,12 +64,12 @@ namespace DALSATO.APP
 			t_schemaoutputfile = new TextBox();
 			l_schemaoutputfile = new Label();
 
-			l_databasetype.Location = new Point(panel.xccord, panel.ycoord);
+			l_databasetype.Location = new Point(panel.xcoord, panel.ycoord);
 			l_databasetype.Text = "Database Type:";
 			l_databasetype.Size = new Size(panel.labelsize, panel.ysize);
 			l_databasetype.Font = new Font("Verdana", 10, FontStyle.Regular);
 
-			t_databasetype.Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_databasetype.Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			t_databasetype.TabIndex = panel.tab++;
 			t_databasetype.Name = "t_databasetype";
 			t_databasetype.Size = new Size(150, panel.ysize);
@@ -81,12 +81,12 @@ namespace DALSATO.APP
 			t_databasetype.SelectedIndexChanged += new EventHandler(t_databasetype_SelectedIndexChanged);
 			panel.ycoord += panel.yincr;
 
-			l_schemaoutputfile.Location = new Point(panel.xccord, panel.ycoord);
+			l_schemaoutputfile.Location = new Point(panel.xcoord, panel.ycoord);
 			l_schemaoutputfile.Text = "Schema Output File:";
 			l_schemaoutputfile.Size = new Size(panel.labelsize, panel.ysize);
 			l_schemaoutputfile.Font = new Font("Verdana", 10, FontStyle.Regular);
 
-			t_schemaoutputfile.Location = new Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_schemaoutputfile.Location = new Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			t_schemaoutputfile.TabIndex = panel.tab++;
 			t_schemaoutputfile.Name = "t_schemaoutputfile";
 			t_schemaoutputfile.Size = new Size(panel.textsize, panel.ysize);

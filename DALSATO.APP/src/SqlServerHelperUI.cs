@@ -100,14 +100,14 @@ namespace DALSATO.APP
 
 		
 			#region Sql server host
-			// In each row the label starts at xccord, and the input starts right after it at
-			// xccord + labelsize, on the same ycoord.
-			l_sqlserver.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			// In each row the label starts at xcoord, and the input starts right after it at
+			// xcoord + labelsize, on the same ycoord.
+			l_sqlserver.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			l_sqlserver.Text = "Server:";
 			l_sqlserver.Size=new Size(panel.labelsize, panel.ysize);	
 			l_sqlserver.Font=new Font("Verdana", 10);	
 			
-			t_sqlserver.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_sqlserver.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			// panel.tab++ hands out the next tab stop and moves the counter on, so tab order
 			// follows the order the rows are built.
 			t_sqlserver.TabIndex = panel.tab++;
@@ -119,12 +119,12 @@ namespace DALSATO.APP
 			#endregion
 
 			#region windows authentication enabled
-			l_sqlwindowsauthenticationenabled.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			l_sqlwindowsauthenticationenabled.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			l_sqlwindowsauthenticationenabled.Text = "Windows Authentication?:";
 			l_sqlwindowsauthenticationenabled.Size=new Size(panel.labelsize, panel.ysize);	
 			l_sqlwindowsauthenticationenabled.Font=new Font("Verdana", 10);	
 			
-			t_sqlwindowsauthenticationenabled.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_sqlwindowsauthenticationenabled.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			t_sqlwindowsauthenticationenabled.TabIndex = panel.tab++;
 			t_sqlwindowsauthenticationenabled.Name = "t_sqlwindowsauthenticationenabled";
 			t_sqlwindowsauthenticationenabled.Size = new System.Drawing.Size(10,panel.ysize);
@@ -132,12 +132,12 @@ namespace DALSATO.APP
 			#endregion
 
 			#region username
-			l_sqlusername.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			l_sqlusername.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			l_sqlusername.Text = "Username:";
 			l_sqlusername.Size=new Size(panel.labelsize, panel.ysize);	
 			l_sqlusername.Font=new Font("Verdana", 10);	
 			
-			t_sqlusername.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_sqlusername.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			t_sqlusername.TabIndex = panel.tab++;
 			t_sqlusername.Name = "t_sqlusername";
 			t_sqlusername.Size = new System.Drawing.Size(60,panel.ysize);
@@ -145,12 +145,12 @@ namespace DALSATO.APP
 			#endregion
 
 			#region password
-			l_sqlpassword.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			l_sqlpassword.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			l_sqlpassword.Text = "Password:";
 			l_sqlpassword.Size=new Size(panel.labelsize, panel.ysize);	
 			l_sqlpassword.Font=new Font("Verdana", 10);	
 			
-			t_sqlpassword.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_sqlpassword.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			t_sqlpassword.TabIndex = panel.tab++;
 			t_sqlpassword.Name = "t_sqlpassword";
 			t_sqlpassword.Size = new System.Drawing.Size(60,panel.ysize);
@@ -158,12 +158,12 @@ namespace DALSATO.APP
 			#endregion
 
 			#region database
-			l_sqldatabase.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+			l_sqldatabase.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 			l_sqldatabase.Text = "Database Name:";
 			l_sqldatabase.Size=new Size(panel.labelsize, panel.ysize);	
 			l_sqldatabase.Font=new Font("Verdana", 10);	
 			
-			t_sqldatabase.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+			t_sqldatabase.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 			t_sqldatabase.TabIndex = panel.tab++;
 			t_sqldatabase.Name = "t_sqldatabase";
 			t_sqldatabase.Size = new System.Drawing.Size(120,panel.ysize);

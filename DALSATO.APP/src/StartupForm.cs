@@ -139,32 +139,32 @@ namespace DALSATO.APP {
 				{
 					if ( ((DispHTMLDocument)htmlEditor.Document).body != null )
 					{
-						string ih = ((DispHTMLDocument)htmlEditor.Document).body.innerHTML;
-						if ( ih != null )
+						string html = ((DispHTMLDocument)htmlEditor.Document).body.innerHTML;
+						if ( html != null )
 						{
 							DalsatoConfig config = DalsatoConfig.ReadConfig();
 							for ( int i=0; i<config.RecentApplications.Length; i++ )
 							{
 								if ( config.RecentApplications[i] != null && config.RecentApplications[i].Length > 0 )
-									ih = ih.Replace(String.Format("dalsato:RecentApplication{0}",i+1),config.RecentApplications[i]);
+									html = html.Replace(String.Format("dalsato:RecentApplication{0}",i+1),config.RecentApplications[i]);
 								else
-									ih = ih.Replace(String.Format("dalsato:RecentApplication{0}",i+1),"");
+									html = html.Replace(String.Format("dalsato:RecentApplication{0}",i+1),"");
 							}
 							for ( int i=0; i<config.RecentProjects.Length; i++ )
 							{
 								if ( config.RecentProjects[i] != null && config.RecentProjects[i].Length > 0 )
-									ih = ih.Replace(String.Format("dalsato:RecentProject{0}",i+1),config.RecentProjects[i]);
+									html = html.Replace(String.Format("dalsato:RecentProject{0}",i+1),config.RecentProjects[i]);
 								else
-									ih = ih.Replace(String.Format("dalsato:RecentProject{0}",i+1),"");
+									html = html.Replace(String.Format("dalsato:RecentProject{0}",i+1),"");
 							}
 							for ( int i=0; i<config.RecentSources.Length; i++ )
 							{
 								if ( config.RecentSources[i] != null && config.RecentSources[i].Length > 0 )
-									ih = ih.Replace(String.Format("dalsato:RecentSource{0}",i+1),config.RecentSources[i]);
+									html = html.Replace(String.Format("dalsato:RecentSource{0}",i+1),config.RecentSources[i]);
 								else
-									ih = ih.Replace(String.Format("dalsato:RecentSource{0}",i+1),"");
+									html = html.Replace(String.Format("dalsato:RecentSource{0}",i+1),"");
 							}
-							((DispHTMLDocument)htmlEditor.Document).body.innerHTML = ih;
+							((DispHTMLDocument)htmlEditor.Document).body.innerHTML = html;
 						}
 					}
 				}
@@ -176,11 +176,11 @@ namespace DALSATO.APP {
 			string url = e.Target;
 			if ( url.StartsWith("dalsato:") )
 			{
-				string jit = url.Substring("dalsato:".Length);
+				string action = url.Substring("dalsato:".Length);
 				// Splitting on '?' and '&' puts the action in parms[0] and its first argument in
 				// parms[1]. For example, "dalsato:OpenProject?C:\a.prj" gives "OpenProject" and
 				// "C:\a.prj". Any further arguments are ignored.
-				string[] parms = jit.Split(new char[] { '?', '&' });
+				string[] parms = action.Split(new char[] { '?', '&' });
 				
 				// Cancelling stops the browser control from loading the custom scheme itself. The
 				// action below runs instead.

@@ -57,20 +57,20 @@ internal class XmlGeneratorUI
 		this.t_listfilenamebrowse = new System.Windows.Forms.Button();
 	
 		// Lays one row at the panel's current position: label, then textbox after labelsize, then
-		// button 20 px past the textbox. With xccord 10, labelsize 100 and textsize 200, the
+		// button 20 px past the textbox. With xcoord 10, labelsize 100 and textsize 200, the
 		// textbox sits at 110 and the button at 330.
-		this.l_listfilename.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+		this.l_listfilename.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 		this.l_listfilename.Text = "XML input:";
 		
 		this.l_listfilename.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
 		this.l_listfilename.Font = new Font("Verdana", 10F, FontStyle.Regular);
-		this.t_listfilename.Location =	new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+		this.t_listfilename.Location =	new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 		
 		// Takes the next index from the panel's shared tab counter and advances it.
 		this.t_listfilename.TabIndex = panel.tab++;
 		this.t_listfilename.Name = "t_listfilename";
 		this.t_listfilename.Size = new System.Drawing.Size(panel.textsize, panel.ysize);
-		this.t_listfilenamebrowse.Location = new System.Drawing.Point(panel.xccord + panel.labelsize + panel.textsize + 20, panel.ycoord);
+		this.t_listfilenamebrowse.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize + panel.textsize + 20, panel.ycoord);
 		this.t_listfilenamebrowse.TabIndex = 2;		    
 		this.t_listfilenamebrowse.Text = "Browse...";
 		this.t_listfilenamebrowse.Click += new System.EventHandler(this.t_listfilenamebrowse_Click);

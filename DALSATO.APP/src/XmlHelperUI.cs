@@ -42,19 +42,19 @@ namespace DALSATO.APP {
 				this.l_schemafile = new System.Windows.Forms.Label();
 				this.t_schemafilebrowse = new System.Windows.Forms.Button();
 				// 
-				this.l_schemafile.Location = new System.Drawing.Point(panel.xccord, panel.ycoord);
+				this.l_schemafile.Location = new System.Drawing.Point(panel.xcoord, panel.ycoord);
 				this.l_schemafile.Text = "Schema Input File:";
 				this.l_schemafile.Size = new System.Drawing.Size(panel.labelsize, panel.ysize);
 				this.l_schemafile.Font = new System.Drawing.Font("Verdana", 10);
 				// 
-				this.t_schemafile.Location = new System.Drawing.Point(panel.xccord + panel.labelsize, panel.ycoord);
+				this.t_schemafile.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize, panel.ycoord);
 				// Post-increment: this box takes the panel's current tab index, and the counter
 				// moves on for the next row.
 				this.t_schemafile.TabIndex = panel.tab++;
 				this.t_schemafile.Name = "t_schemafile";
 				this.t_schemafile.Size = new System.Drawing.Size(panel.textsize, panel.ysize);
 				// 
-				this.t_schemafilebrowse.Location = new System.Drawing.Point(panel.xccord + panel.labelsize + panel.textsize + 20, panel.ycoord);
+				this.t_schemafilebrowse.Location = new System.Drawing.Point(panel.xcoord + panel.labelsize + panel.textsize + 20, panel.ycoord);
 				this.t_schemafilebrowse.TabIndex = 2;
 				this.t_schemafilebrowse.Text = "Browse...";
 				this.t_schemafilebrowse.Click += new System.EventHandler(this.t_schemafilebrowse_Click);

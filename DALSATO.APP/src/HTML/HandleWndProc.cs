@@ -63,10 +63,10 @@ namespace DALSATO.APP.HTML
 						case 0x201: // wm_leftbuttondown
 							// The low word of LParam is x and the high word is y, in client
 							// coordinates.
-							thecontrol.InvokeOnMouseDown(new MouseEventArgs(MouseButtons.Left,1,((IntPtr)message.LParam).ToInt32() & 0xffff , Convert.ToInt32((((IntPtr)message.LParam).ToInt32() & (long)0xffff0000) >> 16), 0));
+							thecontrol.InvokeOnMouseDown(new MouseEventArgs(MouseButtons.Left,1,message.LParam.ToInt32() & 0xffff , Convert.ToInt32((message.LParam.ToInt32() & (long)0xffff0000) >> 16), 0));
 							break;
 						case 0x204: // wm_rightbuttondown
-							thecontrol.InvokeOnMouseDown(new MouseEventArgs(MouseButtons.Right,1,((IntPtr)message.LParam).ToInt32() & 0xffff , Convert.ToInt32((((IntPtr)message.LParam).ToInt32() & (long)0xffff0000) >> 16), 0));
+							thecontrol.InvokeOnMouseDown(new MouseEventArgs(MouseButtons.Right,1,message.LParam.ToInt32() & 0xffff , Convert.ToInt32((message.LParam.ToInt32() & (long)0xffff0000) >> 16), 0));
 							break;
 						case 0x203: // wm_leftdoubleclick    
 						case 0x206:  // wm_rightdoubleclick
