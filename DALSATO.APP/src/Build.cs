@@ -254,17 +254,17 @@ namespace DALSATO.APP
 		/// Holds only the most recently started task; Abort acts on that one, and throws if no task
 		/// was ever started.
 		/// </summary>
-		static BuildBase xt;
+		static BuildBase currentTask;
 
 		public static void Abort()
 		{
 			// Set before aborting so FinishTask suppresses BuildComplete and only BuildAbort is
 			// reported.
-			xt.cancelled = true;
-			if (xt.AbortTask())
+			currentTask.cancelled = true;
+			if (currentTask.AbortTask())
 			{
 				// BuildAbort is raised only when AbortTask reports it stopped the task.
-				xt.callback.BuildAbort(xt.callback_context);
+				currentTask.callback.BuildAbort(currentTask.callback_context);
 			}
 		}
 
@@ -282,7 +282,7 @@ namespace DALSATO.APP
 			bool started = x.StartTask();
 			if (started)
 			{
-				xt = x;
+				currentTask = x;
 			}
 
 			return started;
@@ -301,7 +301,7 @@ namespace DALSATO.APP
 			bool started = x.StartTask();
 			if (started)
 			{
-				xt = x;
+				currentTask = x;
 			}
 
 			return started;
@@ -320,7 +320,7 @@ namespace DALSATO.APP
 			bool started = x.StartTask();
 			if (started)
 			{
-				xt = x;
+				currentTask = x;
 			}
 
 			return started;
@@ -346,7 +346,7 @@ namespace DALSATO.APP
 			bool started = z.StartTask();
 			if (started)
 			{
-				xt = z;
+				currentTask = z;
 			}
 
 			return started;
@@ -368,7 +368,7 @@ namespace DALSATO.APP
 			bool started = z.StartTask();
 			if (started)
 			{
-				xt = z;
+				currentTask = z;
 			}
 
 			return started;
@@ -388,7 +388,7 @@ namespace DALSATO.APP
 			bool started = z.StartTask();
 			if (started)
 			{
-				xt = z;
+				currentTask = z;
 			}
 
 			return started;
@@ -408,7 +408,7 @@ namespace DALSATO.APP
 			bool started = z.StartTask();
 			if (started)
 			{
-				xt = z;
+				currentTask = z;
 			}
 
 			return started;
@@ -428,7 +428,7 @@ namespace DALSATO.APP
 			bool started = r.StartTask();
 			if (started)
 			{
-				xt = r;
+				currentTask = r;
 			}
 
 			return started;
@@ -448,7 +448,7 @@ namespace DALSATO.APP
 			bool started = r.StartTask();
 			if (started)
 			{
-				xt = r;
+				currentTask = r;
 			}
 
 			return started;
