@@ -256,6 +256,19 @@ namespace DALSATO.APP
 		/// </summary>
 		static BuildBase currentTask;
 
+		/// <summary>
+		/// A task refused because another build is running does not become the one Abort stops.
+		/// </summary>
+		static bool Start(BuildBase task)
+		{
+			bool started = task.StartTask();
+			if (started)
+			{
+				currentTask = task;
+			}
+			return started;
+		}
+
 		public static void Abort()
 		{
 			// Set before aborting so FinishTask suppresses BuildComplete and only BuildAbort is
@@ -279,13 +292,7 @@ namespace DALSATO.APP
 			x.callback = bc;
 			x.callback_context = ctx;  // provide information for callback to correctly resume execution
 
-			bool started = x.StartTask();
-			if (started)
-			{
-				currentTask = x;
-			}
-
-			return started;
+			return Start(x);
 		}
 
 		public static bool CompileAll(BuildCallback bc, object ctx, ProjectConfig p, String[] a)
@@ -298,13 +305,7 @@ namespace DALSATO.APP
 			x.callback = bc;
 			x.callback_context = ctx;  // provide information for callback to correctly resume execution
 
-			bool started = x.StartTask();
-			if (started)
-			{
-				currentTask = x;
-			}
-
-			return started;
+			return Start(x);
 		}
 
 		public static bool CompileChanged(BuildCallback bc, object ctx, ProjectConfig p, String[] a)
@@ -317,13 +318,7 @@ namespace DALSATO.APP
 			x.callback = bc;
 			x.callback_context= ctx;
 
-			bool started = x.StartTask();
-			if (started)
-			{
-				currentTask = x;
-			}
-
-			return started;
+			return Start(x);
 		}
 
 		/// <summary>
@@ -343,13 +338,7 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			bool started = z.StartTask();
-			if (started)
-			{
-				currentTask = z;
-			}
-
-			return started;
+			return Start(z);
 		}
 
 		public static bool GenerateFile(BuildCallback bc, object ctx,
@@ -365,13 +354,7 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			bool started = z.StartTask();
-			if (started)
-			{
-				currentTask = z;
-			}
-
-			return started;
+			return Start(z);
 		}
 
 		public static bool GenerateAll(BuildCallback bc, object ctx, ProjectConfig p, String[] a, String x)
@@ -385,13 +368,7 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			bool started = z.StartTask();
-			if (started)
-			{
-				currentTask = z;
-			}
-
-			return started;
+			return Start(z);
 		}
 
 		public static bool GenerateChanged(BuildCallback bc, object ctx, ProjectConfig p, String[] a, String x)
@@ -405,13 +382,7 @@ namespace DALSATO.APP
 			z.callback = bc;
 			z.callback_context = ctx;
 
-			bool started = z.StartTask();
-			if (started)
-			{
-				currentTask = z;
-			}
-
-			return started;
+			return Start(z);
 		}
 
 		public static bool RebuildAll(BuildCallback bc, object ctx, ProjectConfig project, String[] cmdargs, String pipename)
@@ -425,13 +396,7 @@ namespace DALSATO.APP
 			r.callback = bc;
 			r.callback_context = ctx;
 
-			bool started = r.StartTask();
-			if (started)
-			{
-				currentTask = r;
-			}
-
-			return started;
+			return Start(r);
 		}
 
 		public static bool RebuildChanged(BuildCallback bc, object ctx, ProjectConfig project, String[] cmdargs, String pipename)
@@ -445,13 +410,7 @@ namespace DALSATO.APP
 			r.callback = bc;
 			r.callback_context = ctx;
 
-			bool started = r.StartTask();
-			if (started)
-			{
-				currentTask = r;
-			}
-
-			return started;
+			return Start(r);
 		}
 
 		internal static bool DoCompileChanged(ProjectConfig project, String[] cmdargs)
