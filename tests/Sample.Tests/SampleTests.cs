@@ -306,6 +306,19 @@ public class SampleTests
     }
 
     [Fact]
+    public void IdCollectionsHoldIdStringsAndReadThemBackAsIds()
+    {
+        HardwareProductIDCollection hw = new HardwareProductIDCollection();
+        hw.Add("HardwareProduct:42");
+        Assert.Equal("HardwareProduct:42", hw[0].Value);
+        hw[0] = HardwareProductID.Parse("HardwareProduct:7");
+        Assert.True(hw.Contains("HardwareProduct:7"));
+        SupplierIDCollection suppliers = new SupplierIDCollection();
+        suppliers.Add("Supplier:12");
+        Assert.Equal("Supplier:12", suppliers[0].Value);
+    }
+
+    [Fact]
     public void ConsoleSampleRunsEveryStepInTheFolderOfItsDatabase()
     {
         string output = Run(NewDatabase("Sample/DataAccessSample.sql"), "Sample.exe", "");
